@@ -6,6 +6,14 @@ using System.Drawing.Drawing2D;
 
 namespace SARS2 {
 	/// <summary>
+	/// Convert でキー色を透過にするか、キー色だけを残すか
+	/// </summary>
+	public enum TransparencyMode {
+		ColorKeyTransparent,
+		ColorKeyOpaque
+	}
+
+	/// <summary>
 	/// 透過ビットマップに adapt した Region を作成
 	/// </summary>
 	public class BitmapToRegion {

@@ -140,7 +140,7 @@ namespace SARS2
 		private TextBox[] txtSSs;
 
         private Random r;
-        private System.Windows.Forms.Timer timer;
+        private Timer timer;
         private LinkMenu[] linkmenus;
         /// <summary>
         /// The key is a surface number in seqno, animbmp and seqsets, so an entry in one is
