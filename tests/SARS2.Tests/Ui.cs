@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+/// <summary>
+/// Runs the editor's forms on one STA thread, as the program does, and answers the dialogs they open.
+/// </summary>
+static class Ui
+{
+	static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+	/// <summary>What each dialog said: "caption|text" for a MessageBox, else the form's type name.</summary>
+	public static readonly List<string> Seen = new List<string>();
+	/// <summary>How the next dialogs are answered, in order; with none left a dialog gets OK.</summary>
+	public static readonly Queue<Action<Form>> Answers = new Queue<Action<Form>>();
+	public static string Dir = AppDomain.CurrentDomain.BaseDirectory;
+
+	static Ui()
+	{
+		Environment.SetEnvironmentVariable("SSTP_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "sars2-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id));
+		Thread t = new Thread(Loop);
+		t.SetApartmentState(ApartmentState.STA);
+		t.IsBackground = true;
+		t.Start();
+	}
+
+	static void Loop()
+	{
+		System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
+		answerer.Interval = 50;
+		answerer.Tick += delegate { AnswerDialogs(); };
+		answerer.Start();
+		foreach (Action a in queue.GetConsumingEnumerable()) a();
+	}
+
+	static void AnswerDialogs()
+	{
+		foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+		{
+			if (!f.Modal || !f.Visible || f.DialogResult != DialogResult.None) continue;
+			FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+			Seen.Add(text != null ? f.Text + "|" + text.GetValue(f) : f.GetType().Name);
+			if (Answers.Count > 0) Answers.Dequeue()(f);
+			else f.DialogResult = DialogResult.OK;
+		}
+	}
+
+	static IEnumerable<Form> Cast(this FormCollection c)
+	{
+		foreach (Form f in c) yield return f;
+	}
+
+	/// <summary>Answers the next dialog with r.</summary>
+	public static void Answer(DialogResult r)
+	{
+		Answers.Enqueue(f => f.DialogResult = r);
+	}
+
+	/// <summary>Runs a on the UI thread and waits for it.</summary>
+	public static void Run(Action a)
+	{
+		Exception err = null;
+		using (ManualResetEventSlim done = new ManualResetEventSlim())
+		{
+			queue.Add(() =>
+			{
+				try { a(); }
+				catch (Exception e) { err = e; }
+				finally { Answers.Clear(); done.Set(); }
+			});
+			done.Wait();
+		}
+		if (err != null) throw new Exception("on the UI thread", err);
+	}
+
+	/// <summary>Lets the forms handle what is queued for them.</summary>
+	public static void Pump(int times = 5)
+	{
+		for (int i = 0; i < times; i++) { Application.DoEvents(); Thread.Sleep(10); }
+	}
+
+	public static T Get<T>(object o, string field)
+	{
+		return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+	}
+
+	public static void Set(object o, string field, object value)
+	{
+		o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
+	}
+
+	public static object Call(object o, string method, params object[] args)
+	{
+		try
+		{
+			return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Invoke(o, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			throw e.InnerException;
+		}
+	}
+}
