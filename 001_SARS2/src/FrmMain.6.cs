@@ -858,7 +858,7 @@ namespace SARS2
 			{
 				if (sr != null)
 					sr.Close();
-				debug.Message("パス" + ghosttxtfilename + " が不正です。：" + e.Message, "ゴースト設定ファイル読み込み失敗", this);
+				debug.Message("ゴースト設定ファイル読み込み失敗", "パス" + ghosttxtfilename + " が不正です。：" + e.Message, this);
 				return;
 			}
 
@@ -897,8 +897,8 @@ namespace SARS2
 			catch (Exception e)
 			{
 				debug.Message(
-					"ゴースト設定ファイルの更新に失敗しました。\r\n" + e.Message,
 					"ゴースト設定ファイル書き換え失敗",
+					"ゴースト設定ファイルの更新に失敗しました。\r\n" + e.Message,
 					this);
 			}
 			finally

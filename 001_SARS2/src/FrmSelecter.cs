@@ -246,7 +246,7 @@ namespace SARS2 {
 			// sFDMain
 			// 
 			this.sFDMain.DefaultExt = "png";
-			this.sFDMain.Filter = "PNG形式(*.png)|*.png|JPG形式(*.jpg)|*.jpg|GIF形式(*.gif)|*.gif|BMP形式(*.bmp)|*bmp";
+			this.sFDMain.Filter = "PNG形式(*.png)|*.png|JPG形式(*.jpg)|*.jpg|GIF形式(*.gif)|*.gif|BMP形式(*.bmp)|*.bmp";
 			this.sFDMain.RestoreDirectory = true;
 			this.sFDMain.Title = "保存ファイルを指定";
 			// 
