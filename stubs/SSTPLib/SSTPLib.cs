@@ -1,44 +1,45 @@
-// Replacement of SSTPLib (the SSTP library; not in the repository). SKELETON.
+// Replacement of SSTPLib (the SSTP library; not in the repository): the enums, SSTPMessage and the
+// stand-in folder. DSSTPSender.cs stands in for Direct SSTP over WM_COPYDATA, FMO.cs for the shared
+// memory blocks (see stubs/ and STANDINS.md for the conventions).
 using System;
+using System.IO;
+using System.Text;
 
 namespace SSTPLib
 {
 	public enum SSTPMethod { SEND, NOTIFY }
 	public enum SSTPCharset { SHIFTJIS }
-	public enum SSTPResult { Sent = 200, Conflict = 409, Unknown = 905 }
 
-	public class DSSTPSender : IDisposable
+	/// <summary>SSTP status codes by value; 905 when there is no answer or it cannot be read.</summary>
+	public enum SSTPResult
 	{
-		public IntPtr HWnd;
-		public string Result;
-		public DSSTPSender(string fmoName) { throw new NotImplementedException(); }
-		public void Update() { throw new NotImplementedException(); }
-		public void Dispose() { throw new NotImplementedException(); }
-		public void Notify11(string sender, string ifghost, string evt, string[] refs, bool wait) { throw new NotImplementedException(); }
-		public SSTPResult Send14(string sender, string ifghost, string script, string[] entry, bool wait) { throw new NotImplementedException(); }
-		public SSTPResult SendAndGetResult(IntPtr hwnd, byte[] request) { throw new NotImplementedException(); }
-		public static void SendWMCopyData(IntPtr to, IntPtr from, byte[] data, int timeoutMs) { throw new NotImplementedException(); }
+		Sent = 200,
+		NoContent = 204,
+		Break = 210,
+		BadRequest = 400,
+		RequestTimeout = 408,
+		Conflict = 409,
+		Refuse = 420,
+		NotImplemented = 501,
+		ServiceUnavailable = 503,
+		NotLocalIP = 510,
+		InBlackList = 511,
+		Invisible = 512,
+		Unknown = 905
 	}
 
-	public class FMO
+	internal static class StandIn
 	{
-		public IntPtr m_hNativeAddress;
-		public FMO(string name) { throw new NotImplementedException(); }
-		public bool LockFMO(bool a, bool b) { throw new NotImplementedException(); }
-		public void UnLockFMO() { throw new NotImplementedException(); }
-	}
+		public static readonly Encoding ShiftJIS = Encoding.GetEncoding("Shift-JIS");
 
-	public class FineFMO
-	{
-		public FineFMO() { throw new NotImplementedException(); }
-		public void Update(bool b) { throw new NotImplementedException(); }
-		public string[] GetApplicationNames() { throw new NotImplementedException(); }
-		public FineFMOData GetApplicationData(string name) { throw new NotImplementedException(); }
-	}
-
-	public class FineFMOData
-	{
-		public string[] GetProperty(string key) { throw new NotImplementedException(); }
+		/// <summary>$SSTP_STANDIN_DIR, else &lt;temp&gt;/sstp-standin; made when missing.</summary>
+		public static string Folder()
+		{
+			string dir = Environment.GetEnvironmentVariable("SSTP_STANDIN_DIR");
+			if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "sstp-standin");
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
 	}
 
 	public class SSTPMessage
@@ -50,6 +51,23 @@ namespace SSTPLib
 		public string Event;
 		public SSTPCharset CharSet;
 		public string[] References;
-		public byte[] GetRequest() { throw new NotImplementedException(); }
+
+		/// <summary>The request as Shift-JIS bytes: request line, headers, empty line.</summary>
+		public byte[] GetRequest()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.Append(Method == SSTPMethod.SEND ? "SEND SSTP/1.4\r\n" : "NOTIFY SSTP/1.1\r\n");
+			sb.Append("Sender: " + Sender + "\r\n");
+			sb.Append("Event: " + Event + "\r\n");
+			if (References != null)
+			{
+				for (int i = 0; i < References.Length; i++)
+					sb.Append("Reference" + i + ": " + References[i] + "\r\n");
+			}
+			sb.Append("HWnd: " + HWnd + "\r\n");
+			if (NotifyOption != 0) sb.Append("Option: " + NotifyOption + "\r\n");
+			sb.Append("Charset: Shift_JIS\r\n\r\n");
+			return StandIn.ShiftJIS.GetBytes(sb.ToString());
+		}
 	}
 }
