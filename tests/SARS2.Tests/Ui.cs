@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -11,7 +10,6 @@ using System.Windows.Forms;
 /// </summary>
 static class Ui
 {
-	static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
 	/// <summary>What each dialog said: "caption|text" for a MessageBox, else the form's type name.</summary>
 	public static readonly List<string> Seen = new List<string>();
 	/// <summary>How the next dialogs are answered, in order; with none left a dialog gets OK.</summary>
@@ -21,26 +19,19 @@ static class Ui
 	static Ui()
 	{
 		Environment.SetEnvironmentVariable("SSTP_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "sars2-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id));
-		Thread t = new Thread(Loop);
-		t.SetApartmentState(ApartmentState.STA);
-		t.IsBackground = true;
-		t.Start();
 	}
 
-	static void Loop()
-	{
-		System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
-		answerer.Interval = 50;
-		answerer.Tick += delegate { AnswerDialogs(); };
-		answerer.Start();
-		foreach (Action a in queue.GetConsumingEnumerable()) a();
-	}
+	static Form waiting;
+	static int waited;
 
+	/// <summary>Answers a dialog once it has been shown for a few ticks, as a user would.</summary>
 	static void AnswerDialogs()
 	{
 		foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
 		{
 			if (!f.Modal || !f.Visible || f.DialogResult != DialogResult.None) continue;
+			if (f != waiting) { waiting = f; waited = 0; }
+			if (++waited < 4) return;
 			FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 			Seen.Add(text != null ? f.Text + "|" + text.GetValue(f) : f.GetType().Name);
 			if (Answers.Count > 0) Answers.Dequeue()(f);
@@ -59,21 +50,42 @@ static class Ui
 		Answers.Enqueue(f => f.DialogResult = r);
 	}
 
-	/// <summary>Runs a on the UI thread and waits for it.</summary>
+	/// <summary>
+	/// Runs a on a new UI thread (STA, its own message queue, as the program's) and waits for it.
+	/// </summary>
 	public static void Run(Action a)
 	{
 		Exception err = null;
-		using (ManualResetEventSlim done = new ManualResetEventSlim())
+		Thread t = new Thread(() =>
 		{
-			queue.Add(() =>
-			{
-				try { a(); }
-				catch (Exception e) { err = e; }
-				finally { Answers.Clear(); done.Set(); }
-			});
-			done.Wait();
-		}
+			System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
+			answerer.Interval = 50;
+			answerer.Tick += delegate { AnswerDialogs(); };
+			answerer.Start();
+			try { a(); }
+			catch (Exception e) { err = e; }
+			finally { answerer.Dispose(); Answers.Clear(); }
+		});
+		t.SetApartmentState(ApartmentState.STA);
+		t.Start();
+		t.Join();
 		if (err != null) throw new Exception("on the UI thread", err);
+	}
+
+	/// <summary>
+	/// Writes sars2option.xml (StartTests.WriteOption), starts the editor, runs a on it, closes it.
+	/// </summary>
+	public static void Editor(SARS2.CommonOption o, Action<SARS2.FrmMain> a)
+	{
+		StartTests.WriteOption(o);
+		Run(() =>
+		{
+			SARS2.FrmMain f = new SARS2.FrmMain();
+			f.Show();
+			Pump();
+			try { a(f); }
+			finally { f.Close(); Pump(); }
+		});
 	}
 
 	/// <summary>Lets the forms handle what is queued for them.</summary>
