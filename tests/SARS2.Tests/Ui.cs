@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 /// <summary>
-/// Runs the editor's forms on one STA thread, as the program does, and answers the dialogs they open.
+/// Runs the editor's forms on a UI thread as the program does, and answers the dialogs they open.
 /// </summary>
 static class Ui
 {
@@ -18,30 +18,27 @@ static class Ui
 
 	static Ui()
 	{
-		Environment.SetEnvironmentVariable("SSTP_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "sars2-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id));
+		string standin = Path.Combine(Dir, "standin");
+		if (Directory.Exists(standin)) Directory.Delete(standin, true);
+		Environment.SetEnvironmentVariable("SSTP_STANDIN_DIR", standin);
 	}
 
 	static Form waiting;
 	static int waited;
 
-	/// <summary>Answers a dialog once it has been shown for a few ticks, as a user would.</summary>
+	/// <summary>Answers the topmost dialog once it has been shown for a few ticks, as a user would.</summary>
 	static void AnswerDialogs()
 	{
-		foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
-		{
-			if (!f.Modal || !f.Visible || f.DialogResult != DialogResult.None) continue;
-			if (f != waiting) { waiting = f; waited = 0; }
-			if (++waited < 4) return;
-			FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-			Seen.Add(text != null ? f.Text + "|" + text.GetValue(f) : f.GetType().Name);
-			if (Answers.Count > 0) Answers.Dequeue()(f);
-			else f.DialogResult = DialogResult.OK;
-		}
-	}
-
-	static IEnumerable<Form> Cast(this FormCollection c)
-	{
-		foreach (Form f in c) yield return f;
+		Form top = null;
+		foreach (Form f in Application.OpenForms)
+			if (f.Modal && f.Visible && f.DialogResult == DialogResult.None) top = f;
+		if (top == null) return;
+		if (top != waiting) { waiting = top; waited = 0; }
+		if (++waited != 4) return;
+		FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+		Seen.Add(text != null ? top.Text + "|" + text.GetValue(top) : top.GetType().Name);
+		if (Answers.Count > 0) Answers.Dequeue()(top);
+		else top.DialogResult = DialogResult.OK;
 	}
 
 	/// <summary>Answers the next dialog with r.</summary>
