@@ -504,6 +504,7 @@ namespace SARS2
 			scriptsets[selectedIndex+1] = stmp;
 			setScriptSetView(selectedIndex);
 			setScriptSetView(selectedIndex+1);
+			dirtyFlag = true;
 		}
 		#endregion
 		
@@ -635,7 +636,7 @@ namespace SARS2
 					mis_ghost[i].BarBreak = true;
 			}
 			this.cmenuGhost.MenuItems.Clear();
-			this.cmenuGhost.MenuItems.AddRange(mis_ghost);
+			foreach(MenuItem mi in mis_ghost) this.cmenuGhost.MenuItems.Add(mi.CloneMenu());
 			
 			menuMain.MenuItems.Remove(this.menuGhost);
 			this.menuGhost.MenuItems.Clear();
@@ -643,7 +644,7 @@ namespace SARS2
 			menuMain.MenuItems.Add(3,this.menuGhost);
 			
 			// Removing menuGhost and re-adding it at index 3 fixes its position in the main menu.
-			// The same MenuItem objects in mis_ghost are added to both cmenuGhost and menuGhost.
+			// A MenuItem belongs to one menu only, so cmenuGhost gets clones of menuGhost's items.
 			return true;
 		}
 

@@ -390,18 +390,19 @@ namespace SARS2
                         now = now.Substring(0, indx);
                     }
                     ///////改行命令研磨
+                    ////先頭半分
+                    if (now.Length >= 8 && now.StartsWith(@"\n[half]"))
+                    {
+                        // A half line is stored as 0.5 so getNewLineTag can rebuild it. It is looked for
+                        // before a whole one, which \n[half] also starts with.
+                        ss[C].newline += 0.5;
+                        now = now.Substring(8);
+                    }
                     ////先頭側一個
                     if (now.Length >= 2 && now.StartsWith(@"\n"))
                     {
                         ss[C].newline += 1;
                         now = now.Substring(2);
-                    }
-                    ////先頭半分
-                    if (now.Length >= 8 && now.StartsWith(@"\n[half]"))
-                    {
-                        // A half line is stored as 0.5 so getNewLineTag can rebuild it.
-                        ss[C].newline += 0.5;
-                        now = now.Substring(8);
                     }
                 }
                 ss[C].script = now;
