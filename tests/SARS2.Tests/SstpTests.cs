@@ -29,7 +29,7 @@ public class SstpTests
 
 		public Host()
 		{
-			string exe = Path.GetFullPath(Path.Combine(Ui.Dir, "../../../../../stubs/SSTPHost/bin/Debug/net48/SSTPHost.exe"));
+			string exe = Path.Combine(Ui.Dir, "SSTPHost.exe");
 			ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + exe + "\" テスト三 うにゅ三");
 			si.UseShellExecute = false;
 			si.RedirectStandardInput = si.RedirectStandardOutput = true;

@@ -26,15 +26,18 @@ static class Ui
 	static Form waiting;
 	static int waited;
 
-	/// <summary>Answers the topmost dialog once it has been shown for a few ticks, as a user would.</summary>
+	/// <summary>
+	/// Answers the topmost dialog once it has been shown for a few ticks, as a user would, and
+	/// again each second while it stays.
+	/// </summary>
 	static void AnswerDialogs()
 	{
 		Form top = null;
 		foreach (Form f in Application.OpenForms)
-			if (f.Modal && f.Visible && f.DialogResult == DialogResult.None) top = f;
-		if (top == null) return;
+			if (f.Modal && f.Visible) top = f;
 		if (top != waiting) { waiting = top; waited = 0; }
-		if (++waited != 4) return;
+		if (top == null) return;
+		if (++waited % 20 != 4) return;
 		FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 		Seen.Add(text != null ? top.Text + "|" + text.GetValue(top) : top.GetType().Name);
 		if (Answers.Count > 0) Answers.Dequeue()(top);
@@ -81,7 +84,8 @@ static class Ui
 			f.Show();
 			Pump();
 			try { a(f); }
-			finally { f.Close(); Pump(); }
+			// FrmMain has no Dispose of its own: its timers would go on after Close
+			finally { f.Close(); Pump(); Get<System.ComponentModel.IContainer>(f, "components").Dispose(); }
 		});
 	}
 
