@@ -204,6 +204,7 @@ namespace SARS2
 			taglist = new string[100];
 			taglistback = new int[100];
 			lstTeikei.Items.Clear();
+			cMenuPrefix.MenuItems.Clear();
 			string path = PathChanger.Relative2Absolute(Application.StartupPath + "/", coption.TeikeiListPath);
 			try
 			{
@@ -886,7 +887,7 @@ namespace SARS2
 				FileInfo fi2 = new FileInfo(ghosttxtfilename);
 
 				sw = new StreamWriter(
-					fi2.Open(FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite),
+					fi2.Open(FileMode.Create, FileAccess.Write, FileShare.ReadWrite),
 					Encoding.GetEncoding("Shift-JIS"));
 				for (int i = 0; i < lines.Count; i++)
 				{
