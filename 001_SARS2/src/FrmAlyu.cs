@@ -95,6 +95,7 @@ namespace SARS2 {
 			// The timer ticks once a second, so the popup closes on the first tick at or after
 			// three seconds, up to about four.
 			if ((System.DateTime.Now - this.dtStart).TotalSeconds >= 3.0) {
+				this.Enabled = true; // Mono does not close a disabled form
 				this.Close();
 			}
 		}

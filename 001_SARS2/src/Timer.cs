@@ -178,8 +178,9 @@ namespace SARS2
 					break;
 				case "毎週":
 					sett.mode = WEEKLY;
-					// Only the first character of the day field is read, and an empty field throws
-					// here instead of returning the error setting.
+					// Only the first character of the day field is read.
+					if (arr[1].Trim().Length == 0)
+						return settingerr;
 					switch (arr[1].Trim()[0])
 					{
 						case '日':
