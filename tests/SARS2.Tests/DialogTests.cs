@@ -19,23 +19,7 @@ public class DialogTests
 	/// <summary>Starts the editor with ghost テスト三, runs body, closes it and the forms it left open.</summary>
 	static void Editor(Action<FrmMain> body)
 	{
-		StartTests.WriteOption(new CommonOption { DefaultGhost = "テスト三" });
-		Ui.Seen.Clear();
-		Ui.Run(() =>
-		{
-			FrmMain f = new FrmMain();
-			f.Show();
-			Ui.Pump();
-			try { body(f); }
-			finally
-			{
-				f.Close();
-				// its timers (tmrMain, tmrAnime) would go on ticking on the closed form
-				Ui.Get<System.ComponentModel.IContainer>(f, "components").Dispose();
-				foreach (Form o in Application.OpenForms.Cast<Form>().ToList()) o.Dispose();
-				Ui.Pump();
-			}
-		});
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三" }, body);
 	}
 
 	static void Menu(object o, string item) { Ui.Get<MenuItem>(o, item).PerformClick(); }

@@ -20,23 +20,7 @@ public class EditTests
 	/// </summary>
 	static void Edit(GhostOption g, Action<FrmMain> body)
 	{
-		StartTests.WriteOption(new CommonOption { DefaultGhost = "テスト三" });
-		YCommon.ConfigManager.SaveConfig(Path.Combine(Ui.Dir, "test3.xml"), YCommon.ConfigFormat.XML, g);
-		Ui.Seen.Clear();
-		Ui.Run(() =>
-		{
-			FrmMain f = new FrmMain();
-			f.Show();
-			Ui.Pump();
-			try { body(f); }
-			finally
-			{
-				f.Close();
-				// FrmMain has no Dispose(bool): its timers would go on ticking on the closed form
-				Ui.Get<IContainer>(f, "components").Dispose();
-				Ui.Pump();
-			}
-		});
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三" }, body, "test3.xml", g);
 	}
 
 	static string Lines(FrmMain f) { return ScriptParserTests.Describe(Ui.Get<List<ScriptSet>>(f, "scriptsets")); }

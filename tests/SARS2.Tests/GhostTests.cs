@@ -41,21 +41,6 @@ public class GhostTests
 		};
 	}
 
-	/// <summary>Ui.Editor, with a ghost's option file (beside the exe) written before the start.</summary>
-	static void Editor(CommonOption o, Action<FrmMain> a, string ghostFile = null, GhostOption g = default(GhostOption))
-	{
-		StartTests.WriteOption(o);
-		if (ghostFile != null) YCommon.ConfigManager.SaveConfig(At(ghostFile), YCommon.ConfigFormat.XML, g);
-		Ui.Run(() =>
-		{
-			FrmMain f = new FrmMain();
-			f.Show();
-			Ui.Pump();
-			try { a(f); }
-			finally { f.Close(); Ui.Pump(); }
-		});
-	}
-
 	/// <summary>A writable copy of the test ghosts in a temp folder; its ghost list holds these lines.</summary>
 	static string GhostList(params string[] lines)
 	{
@@ -103,7 +88,7 @@ public class GhostTests
 	[Fact]
 	public void ChoosingAGhostLoadsItsDefinitionOptionsAndPage()
 	{
-		Editor(new CommonOption(), f =>
+		Ui.Editor(new CommonOption(), f =>
 		{
 			SVG.SVGPicture pic = Get<FrmSelecter>(f, "frmSelecter").svgpicMain;
 			// the combo box: テスト一 (SVG1) with its own option file and surface table
@@ -153,7 +138,7 @@ public class GhostTests
 		byte[] before = File.ReadAllBytes(list);
 		try
 		{
-			Editor(new CommonOption { GhostTXTPath = list, SortGhostTXT = true }, f => f.cboGhost.SelectedIndex = 1);
+			Ui.Editor(new CommonOption { GhostTXTPath = list, SortGhostTXT = true }, f => f.cboGhost.SelectedIndex = 1);
 			Assert.Equal(new[] { "ゴースト一覧", Ghost1, Ghost3 }, File.ReadAllLines(list, Sjis));
 			Assert.Equal(before, File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(list), "ghost.bak")));
 		}
@@ -166,7 +151,7 @@ public class GhostTests
 		string list = GhostList(Ghost3);
 		try
 		{
-			Editor(new CommonOption { GhostTXTPath = list }, f =>
+			Ui.Editor(new CommonOption { GhostTXTPath = list }, f =>
 			{
 				Assert.Single(f.cboGhost.Items);
 				WriteLines(list, Ghost3, Ghost1);
@@ -185,7 +170,7 @@ public class GhostTests
 	[Fact]
 	public void PhraseMenuInsertsItsTextAndChangesScopeOrSurface()
 	{
-		Editor(new CommonOption { DefaultGhost = "テスト三", TeikeiMenuPath = "data/main/teikei.txt" }, f =>
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三", TeikeiMenuPath = "data/main/teikei.txt" }, f =>
 		{
 			// the common file, then the ghost's: おわかれ cleared, あいさつ kept from the common one
 			MenuItem menu = Get<MenuItem>(f, "menuTeikeis");
@@ -220,7 +205,7 @@ public class GhostTests
 	[Fact]
 	public void TagListSetsThePrefixOrInsertsTagsAroundTheCaret()
 	{
-		Editor(new CommonOption { DefaultGhost = "テスト三", TeikeiListPath = "data/main/taglist.txt" }, f =>
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三", TeikeiListPath = "data/main/taglist.txt" }, f =>
 		{
 			ListBox tags = Get<ListBox>(f, "lstTeikei");
 			TextBox prefix = Get<TextBox>(f, "txtPrefix");
@@ -260,7 +245,7 @@ public class GhostTests
 	[Fact]
 	public void SurfaceTableAndDropsInsertAtTheCaret()
 	{
-		Editor(new CommonOption { DefaultGhost = "テスト三" }, f =>
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三" }, f =>
 		{
 			// a drop on a line goes into that line
 			Drop(f, Line(f, 0), "あ");
@@ -289,7 +274,7 @@ public class GhostTests
 	[Fact]
 	public void ShowModeSwitchesBetweenTagListAndTheLiveScript()
 	{
-		Editor(new CommonOption { DefaultGhost = "テスト三", ShowMode = 1 }, f =>
+		Ui.Editor(new CommonOption { DefaultGhost = "テスト三", ShowMode = 1 }, f =>
 		{
 			ListBox tags = Get<ListBox>(f, "lstTeikei");
 			TextBox live = Get<TextBox>(f, "txtSubScript");
@@ -319,7 +304,7 @@ public class GhostTests
 		File.Delete(link);
 		try
 		{
-			Editor(new CommonOption { TeikeiListPath = "data/main/taglist.txt", WarningLog = true }, f =>
+			Ui.Editor(new CommonOption { TeikeiListPath = "data/main/taglist.txt", WarningLog = true }, f =>
 			{
 				Get<MenuItem>(f, "menuFileEditAlarm").PerformClick();
 				Get<MenuItem>(f, "menuFileEditLink").PerformClick();
@@ -345,7 +330,7 @@ public class GhostTests
 		Ui.Seen.Clear();
 		try
 		{
-			Editor(new CommonOption { TeikeiListPath = tagFile }, f =>
+			Ui.Editor(new CommonOption { TeikeiListPath = tagFile }, f =>
 			{
 				ListBox tags = Get<ListBox>(f, "lstTeikei");
 				tags.SelectedIndex = 2;
@@ -387,7 +372,7 @@ public class GhostTests
 		Ui.Seen.Clear();
 		try
 		{
-			Editor(new CommonOption(), f =>
+			Ui.Editor(new CommonOption(), f =>
 			{
 				MenuItem help = Get<MenuItem>(f, "menuHelp");
 				// the entry of a missing file is left out, and the ones after it are read
@@ -407,7 +392,7 @@ public class GhostTests
 	[Fact]
 	public void WindowSizesAndToolbar()
 	{
-		Editor(new CommonOption(), f =>
+		Ui.Editor(new CommonOption(), f =>
 		{
 			MenuItem other = Get<MenuItem>(f, "menuOther"), toolbar = Get<MenuItem>(f, "menuOtherToolBar");
 			ToolBar bar = Get<ToolBar>(f, "tBarMain");
@@ -459,14 +444,14 @@ public class GhostTests
 	[Fact]
 	public void MinimizingGoesToTheTrayWhenAskedAndTheTrayMenuWorks()
 	{
-		Editor(new CommonOption(), f =>
+		Ui.Editor(new CommonOption(), f =>
 		{
 			WindowManagerMinimizes(f, true);
 			Assert.Equal(FormWindowState.Minimized, f.WindowState);
 			Assert.True(f.Visible);
 			Assert.False(Get<NotifyIcon>(f, "nIcoMain").Visible);
 		});
-		Editor(new CommonOption { InsertTrayAtMinimized = true }, f =>
+		Ui.Editor(new CommonOption { InsertTrayAtMinimized = true }, f =>
 		{
 			NotifyIcon icon = Get<NotifyIcon>(f, "nIcoMain");
 			WindowManagerMinimizes(f, true);
@@ -493,14 +478,14 @@ public class GhostTests
 		string btool = At("bottletool.exe"), bmark = At("bottletool.out"), svc = Path.Combine(dir, "SVGControler.exe"), smark = Path.Combine(dir, "svc.out");
 		try
 		{
-			Editor(new CommonOption { GhostTXTPath = list }, f =>
+			Ui.Editor(new CommonOption { GhostTXTPath = list }, f =>
 			{
 				Assert.False(Get<MenuItem>(f, "menuOtherBTool").Enabled);
 				Assert.False(Get<MenuItem>(f, "menuOtherSVC").Enabled);
 			});
 			Program(btool, bmark);
 			Program(svc, smark);
-			Editor(new CommonOption { GhostTXTPath = list }, f =>
+			Ui.Editor(new CommonOption { GhostTXTPath = list }, f =>
 			{
 				Assert.True(Get<MenuItem>(f, "menuOtherBTool").Enabled);
 				Assert.True(Get<MenuItem>(f, "menuOtherSVC").Enabled);

@@ -17,38 +17,10 @@ public class SvgTests
 	static readonly string Data = Path.Combine(Ui.Dir, "data", "svg");
 	static readonly Bitmap Sheet = new Bitmap(Path.Combine(Data, "test3.png"));
 
-	/// <summary>Starts the editor with ghost テスト三 (default ghost options), runs body on the UI thread, closes it and removes the files it wrote.</summary>
+	/// <summary>Starts the editor with ghost テスト三 (default ghost options), runs body on the UI thread, closes it.</summary>
 	static void WithEditor(Action<SARS2.FrmMain> body)
 	{
-		string opt = Path.Combine(Ui.Dir, "sars2option.xml");
-		string dir = Path.Combine(Path.GetTempPath(), "sars2-svgtests");
-		Directory.CreateDirectory(dir);
-		YCommon.ConfigManager.SaveConfig(opt, YCommon.ConfigFormat.XML, new SARS2.CommonOption
-		{
-			GhostTXTPath = "data/svg/ghost.txt", DefaultGhost = "テスト三", GhostOptDir = dir,
-		});
-		try
-		{
-			Ui.Run(() =>
-			{
-				SARS2.FrmMain f = new SARS2.FrmMain();
-				f.Show();
-				Ui.Pump();
-				try { body(f); }
-				finally
-				{
-					f.Close();
-					// FrmMain has no Dispose(bool): its timers (tmrAnime) would go on ticking on the closed form
-					Ui.Get<System.ComponentModel.IContainer>(f, "components").Dispose();
-					Ui.Pump();
-				}
-			});
-		}
-		finally
-		{
-			File.Delete(opt);
-			Directory.Delete(dir, true);
-		}
+		Ui.Editor(new SARS2.CommonOption { DefaultGhost = "テスト三" }, body);
 	}
 
 	static SVGDef Read(string file)

@@ -73,20 +73,34 @@ static class Ui
 	}
 
 	/// <summary>
-	/// Writes sars2option.xml (StartTests.WriteOption), starts the editor, runs a on it, closes it.
+	/// Writes sars2option.xml (StartTests.WriteOption) and, when given, a ghost's option file beside
+	/// the exe; starts the editor, runs a on it, closes it and the forms it left open.
 	/// </summary>
-	public static void Editor(SARS2.CommonOption o, Action<SARS2.FrmMain> a)
+	public static void Editor(SARS2.CommonOption o, Action<SARS2.FrmMain> a, string ghostFile = null, SARS2.GhostOption g = default(SARS2.GhostOption))
 	{
 		StartTests.WriteOption(o);
+		if (ghostFile != null) YCommon.ConfigManager.SaveConfig(Path.Combine(Dir, ghostFile), YCommon.ConfigFormat.XML, g);
+		Seen.Clear();
 		Run(() =>
 		{
 			SARS2.FrmMain f = new SARS2.FrmMain();
 			f.Show();
 			Pump();
 			try { a(f); }
-			// FrmMain has no Dispose of its own: its timers would go on after Close
-			finally { f.Close(); Pump(); Get<System.ComponentModel.IContainer>(f, "components").Dispose(); }
+			finally
+			{
+				f.Close();
+				// FrmMain has no Dispose of its own: its timers would go on after Close
+				Get<System.ComponentModel.IContainer>(f, "components").Dispose();
+				foreach (Form o2 in new List<Form>(Application.OpenForms.Cast())) o2.Dispose();
+				Pump();
+			}
 		});
+	}
+
+	static IEnumerable<Form> Cast(this FormCollection c)
+	{
+		foreach (Form f in c) yield return f;
 	}
 
 	/// <summary>Lets the forms handle what is queued for them.</summary>
