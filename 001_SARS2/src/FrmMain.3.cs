@@ -66,6 +66,8 @@ namespace SARS2
 			{
 				// Application.Exit only queues the shutdown. The return is needed because
 				// otherwise the rest of the load would run against options that failed to load.
+				// Mono sets the menu again on the disposed form after Load: take it away first.
+				this.Menu = null;
 				Application.Exit();
 				return;
 			}
@@ -317,7 +319,14 @@ namespace SARS2
 			if(System.IO.File.Exists(path))
 			{
 				lblAGSVGFile.Links[0].Visited = true;
-				System.Diagnostics.Process.Start(path);
+				try
+				{
+					System.Diagnostics.Process.Start(path);
+				}
+				catch(Exception ex)
+				{
+					debug.Warning("SVG File Start failure : "+ex.Message);
+				}
 			}
 		}
 		#endregion
@@ -1082,7 +1091,7 @@ namespace SARS2
 			// Cycles the first-line scope through 0..Scope-1 and refreshes its default surface
 			// image.
 			firstScope++;
-			if(firstScope >= goption.Scope)
+			if(firstScope >= goption.Scope || firstScope < 0)
 			{
 				firstScope = 0;
 			}

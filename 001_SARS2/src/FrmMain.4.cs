@@ -561,6 +561,7 @@ namespace SARS2
 						index = -1;
 					}
 					this.setScriptSetView(this.selectedIndex);
+					this.dirtyFlag = true;
 					return;
 				}
 				// 直接入力欄なら

@@ -162,6 +162,7 @@ namespace SARS2
 			{
 				debug.Message("エラー","アラームリロードに失敗しました",this);
 			}
+			tmrMain.Enabled = r;
 		}
 		
 		private void menuFileReloadLink_Click(object sender, System.EventArgs e)
@@ -523,16 +524,14 @@ namespace SARS2
 			string fn = Application.StartupPath + @"\sars2option.xml";
 			try
 			{
-				// A missing option file is treated as a first start: returning true with OK lets
-				// startup continue. Any other load error aborts startup.
+				// A missing option file is treated as a first start: OK lets startup continue with
+				// the defaults below. Any other load error aborts startup.
 				coption = (CommonOption) YCommon.ConfigManager.LoadConfig(fn,typeof(CommonOption));
 			}
 			catch(System.IO.FileNotFoundException)
 			{
 				DialogResult res = MessageBox.Show(this,"sars2option.xmlが見つかりません。\r\n初めての起動なら OK を、起動中止するなら Cancel を押してください。","オプションファイル読み込み",MessageBoxButtons.OKCancel,MessageBoxIcon.Question,MessageBoxDefaultButton.Button2);
-				if(res == DialogResult.OK)
-					return true;
-				else
+				if(res != DialogResult.OK)
 					return false;
 			}
 			catch(Exception xcp)
@@ -765,10 +764,10 @@ namespace SARS2
 		#region Surface表IDリスト読み込み
 		private bool loadSurfaceTable()
 		{
+			tabSurfaceTable.TabPages.Clear();
+
 			if(goption.SurfaceTablePath == null || goption.SurfaceTablePath == "")
 				return true;
-
-			tabSurfaceTable.TabPages.Clear();
 
 			string filename = YCommon.PathChanger.Relative2Absolute(Application.StartupPath+@"/",goption.SurfaceTablePath);
 			FileInfo fi = null;
@@ -960,6 +959,8 @@ namespace SARS2
 			// ignored.
 			if(isDefaultGOption)
 			{
+				// the send count of this mode is kept in defaultgoption (menuEditSend_Click)
+				goption.SendTime = defaultgoption.SendTime;
 				defaultgoption = goption;
 				saveDefaultGOption();
 				return true;

@@ -393,6 +393,9 @@ namespace SARS2
 			{
 				hideScriptSetView(i);
 			}
+			// Mono leaves the focus in a hidden row, where .NET moves it on: put it in the last line
+			if (tpSVG.ContainsFocus && !ActiveControl.Visible)
+				ActiveControl = scriptsets.Count > 0 ? txtSSs[scriptsets.Count - 1] : (Control)tabMain;
 		}
 
 		void setScriptSetView(int i)

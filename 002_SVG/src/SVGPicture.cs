@@ -56,7 +56,7 @@ namespace SVG
 
 		public SVGPicture()
 		{
-			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
 			this.numFont = new Font(FontFamily.GenericSansSerif, 8f);
 			this.tmrSeq = new System.Windows.Forms.Timer();
 			this.tmrSeq.Interval = 50;

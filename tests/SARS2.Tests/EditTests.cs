@@ -125,8 +125,11 @@ public class EditTests
 			Press(f, "btnDelLine");
 			Assert.Equal("1 s10 w0 n0 あ | 0 s0 w0 n0 う", Lines(f));
 			Assert.Equal("\\u\\s[10]あ\\h\\s[0]う\\e", Script(f));
-			Tool(f, "tBBDelLine");                                // the last line: the one above is selected
+			f.ActiveControl = Row<TextBox>(f, "txtSSs", 1);
+			Tool(f, "tBBDelLine");                                // the caret's last line: the one above is selected
 			Assert.Equal(0, Selected(f));
+			((TextBox)f.ActiveControl).Text = "え";               // and typed into
+			Assert.Equal("1 s10 w0 n0 え", Lines(f));
 			Menu(f, "menuEditDelLine");
 			Assert.Equal("", Lines(f));
 			Assert.False(Key(f, Keys.Control | Keys.Enter));
@@ -310,8 +313,12 @@ public class EditTests
 			TypeLine(f, 0, "二");
 			Assert.True(Key(f, Keys.Shift | Keys.F5));
 			TypeLine(f, 0, "三");
+			Press(f, "btnAddH");
+			Assert.True(Key(f, Keys.Alt | Keys.Down));          // the caret in line 3 of 3
 			Assert.True(Key(f, Keys.F1));
 			Assert.Equal("一", Row<TextBox>(f, "txtSSs", 0).Text);
+			((TextBox)f.ActiveControl).Text = "四";               // typed into the last of 2
+			Assert.Equal("0 s0 w0 n0 一 | 1 s10 w18 n0 四", Lines(f));
 			Assert.True(Key(f, Keys.F5));
 			Assert.Equal("0 s0 w0 n0 二 | 1 s10 w18 n0 ", Lines(f));
 			Assert.False(Key(f, Keys.F2));                      // nothing kept there

@@ -102,7 +102,11 @@ public class GhostTests
 			Assert.Equal(new[] { "さくら", "うにゅう" }, table.TabPages.Cast<TabPage>().Select(p => p.Text));
 			Assert.Equal(new object[] { "10,普通", "11,*" }, ((ListBox)table.TabPages[1].Controls[0]).Items.Cast<object>());
 			Assert.StartsWith("テスト一＆うにゅ一", Get<Label>(f, "lblAGGhostName").Text);
-			Assert.EndsWith("test1.txt", Get<LinkLabel>(f, "lblAGSVGFile").Text);
+			LinkLabel svgFile = Get<LinkLabel>(f, "lblAGSVGFile");
+			Assert.EndsWith("test1.txt", svgFile.Text);
+			// its link: Mono cannot hand the file to another program; that is reported, not a fault
+			Ui.Call(svgFile, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(svgFile.Links[0]));
+			Assert.True(svgFile.Links[0].Visited);
 			f.tabMain.SelectedTab = Get<TabPage>(f, "tpGhost");
 			Get<Button>(f, "btnAGReset").PerformClick();
 
@@ -110,6 +114,7 @@ public class GhostTests
 			Item(Get<MenuItem>(f, "menuGhost"), "テスト三").PerformClick();
 			Assert.Equal("テスト三", f.cboGhost.Text);
 			Assert.Equal(8, f.svg.Count);
+			Assert.Empty(table.TabPages);                         // none of テスト一's surface table left
 			Assert.Equal("\\t", Get<TextBox>(f, "txtPrefix").Text);
 			Assert.Equal("その他のゴーストで送信した回数：0", Get<Label>(f, "lblAGKaisu").Text);
 			Assert.Equal("テスト三＆うにゅ三（テストゴースト）", Get<Label>(f, "lblAGGhostName").Text);
@@ -186,6 +191,9 @@ public class GhostTests
 			Assert.Equal(1, Lines(f)[0].surfaceno);
 			Item(menu, "うにゅう側へ").PerformClick();
 			Assert.Equal(1, Lines(f)[0].scopeno);
+			f.tabMain.SelectedTab = f.tpText;                     // the script follows
+			Assert.Equal("\\u\\s[10]あい\\e", f.txtScript.Text);
+			f.tabMain.SelectedTab = f.tpSVG;
 			Line(f, 0).SelectionStart = Line(f, 0).TextLength;
 			Item(menu, "あいさつ").PerformClick();
 			Assert.Equal("あこんにちは", Line(f, 0).Text);
@@ -327,6 +335,7 @@ public class GhostTests
 		string timer = At("timer.txt"), link = At("link.txt");
 		File.Copy(At("data/main/taglist.txt"), tagFile);
 		File.Delete(link);
+		File.Delete(timer);
 		Ui.Seen.Clear();
 		try
 		{
@@ -339,8 +348,11 @@ public class GhostTests
 				Assert.Equal(new object[] { "\\t\\_q", "\\e" }, tags.Items.Cast<object>());
 				Assert.Equal(new[] { "\\t\\_q" }, Texts(Get<ContextMenu>(f, "cMenuPrefix")));
 
+				System.Windows.Forms.Timer tmrMain = Get<System.Windows.Forms.Timer>(f, "tmrMain");
+				Assert.False(tmrMain.Enabled);                    // no timer.txt at the start
 				WriteLines(timer, "毎日\t\t12:00\t昼休み");
 				Get<MenuItem>(f, "menuFileReloadAlarm").PerformClick();
+				Assert.True(tmrMain.Enabled);
 				WriteLines(timer, "毎週\t金\t18:00\t夕飯");
 				Get<MenuItem>(f, "menuFileReloadAlarm").PerformClick();
 				SARS2.Timer alarms = Get<SARS2.Timer>(f, "timer");

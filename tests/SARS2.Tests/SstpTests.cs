@@ -19,6 +19,9 @@ public class SstpTests
 {
 	static readonly Encoding Sjis = Encoding.GetEncoding("Shift-JIS");
 
+	/// <summary>Ui sets the stand-in folder: before any block is written here.</summary>
+	static SstpTests() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Ui).TypeHandle); }
+
 	/// <summary>SSTPHost as the ghost テスト三/うにゅ三, the FINE application FineHost (targets テスト,
 	/// 雑談) and the bottle client; its printed requests are read back by role.</summary>
 	sealed class Host : IDisposable
@@ -388,6 +391,7 @@ public class SstpTests
 	{
 		CommonOption o = Options("Client", "Client");
 		o.WarningBeforeSend = true;
+		string shown = null;
 		using (Host h = new Host())
 		{
 			Run(o, f =>
@@ -399,6 +403,10 @@ public class SstpTests
 				Assert.Contains("OnApplicationExist\nReference0: SARS2\nReference1: テスト三\n", h.Requests("ghost", 3)[2]);
 				string first = f.txtScript.Text;
 				Assert.EndsWith("：1", count.Text);
+				f.tabMain.SelectedTab = Get<TabPage>(f, "tpGhost");
+				Click(f, "btnAGReset");
+				Assert.EndsWith("：0", count.Text);
+				f.tabMain.SelectedTab = f.tpSVG;
 
 				Ui.Answer(DialogResult.No);
 				Click(f, "btnSend");
@@ -422,12 +430,13 @@ public class SstpTests
 				Click(f, "btnSend");
 				h.Requests("ghost", 5);
 				Assert.Equal(new[] { "SEND\nテスト三\n" + first, "SEND\nテスト三\n" + f.txtScript.Text }, h.Requests("SSTP Bottle Client"));
-
-				f.tabMain.SelectedTab = Get<TabPage>(f, "tpGhost");
-				Click(f, "btnAGReset");
-				Assert.EndsWith("：0", count.Text);
+				shown = count.Text;
 			});
 		}
+		// テスト三 has no option file of its own: its count is kept in default.xml
+		GhostOption d = (GhostOption)YCommon.ConfigManager.LoadConfig(Path.Combine(Ui.Dir, "default.xml"), typeof(GhostOption));
+		Assert.Equal("その他のゴーストで送信した回数：" + d.SendTime, shown);
+		Assert.NotEqual(0, d.SendTime);
 	}
 
 	[Fact]

@@ -66,7 +66,26 @@ public class StartTests
 			f.Close();
 		});
 		Assert.Contains(Ui.Seen, s => s.Contains("sars2option.xmlが見つかりません"));
-		Assert.True(File.Exists(OptionFile));
+		CommonOption saved = (CommonOption)YCommon.ConfigManager.LoadConfig(OptionFile, typeof(CommonOption));
+		Assert.Equal("Sakura", saved.FMOName);                  // went on with the defaults
+		Assert.Equal("SSTP Bottle Client", saved.ClientTitle);
+	}
+
+	[Fact]
+	public void FirstStartCancelEndsQuietlyAndWritesNothing()
+	{
+		File.Delete(OptionFile);
+		File.Delete(Path.Combine(Ui.Dir, "trace.log"));
+		Ui.Run(() =>
+		{
+			Ui.Answer(DialogResult.Cancel);
+			FrmMain f = new FrmMain();
+			f.Show();
+			Ui.Pump();
+			Assert.True(f.IsDisposed);
+		});
+		Assert.False(File.Exists(OptionFile));
+		Assert.False(File.Exists(Path.Combine(Ui.Dir, "trace.log")));
 	}
 
 	/// <summary>

@@ -170,6 +170,15 @@ public class SvgTests
 				Menu(sel, "menuViewSeqOnCursor");
 				sel.ClientSize = new Size(100, 100);
 				Menu(sel, "menuFit");
+				// shown on the screen as drawn: cell 5 at its place, not black
+				SVGPicture pic = ((SARS2.FrmSelecter)sel).svgpicMain;
+				pic.Refresh();
+				using (Bitmap shot = new Bitmap(SVGPicture.W, SVGPicture.H))
+				{
+					using (Graphics screen = Graphics.FromImage(shot))
+						screen.CopyFromScreen(pic.PointToScreen(new Point(48, 64)), Point.Empty, shot.Size);
+					Assert.Equal(5, Sprite(shot));
+				}
 				Ui.Call(sel, "ProcessDialogKey", Keys.Escape);
 			});
 			Menu(f, "menuEditShowSurface");
@@ -224,6 +233,13 @@ public class SvgTests
 			f.ActiveControl = Arr<TextBox>(f, "txtSSs")[0];
 			Menu(f, "menuEditSetFirst");
 			Assert.Equal(new[] { 0, 0 }, new[] { Ui.Get<int>(f, "firstSurface"), Sprite(first.Image) });
+
+			// a script that sets no first scope: the button counts from 0 again
+			f.tabMain.SelectedTab = f.tpText;
+			f.txtScript.Text = "\\h\\s[0]あ\\e";
+			f.tabMain.SelectedTab = f.tpSVG;
+			Ui.Get<Button>(f, "btnFirstHU").PerformClick();
+			Assert.Equal("\\h", Ui.Get<Button>(f, "btnFirstHU").Text);
 		});
 	}
 
