@@ -76,6 +76,9 @@ namespace SARS2
 			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
+			// Mono lays the text box of a NumericUpDown under its buttons, where right-aligned
+			// numbers are hidden: put the text box in front so the buttons are laid out first.
+			this.numGhostMenuBreak.Controls[1].BringToFront();
 		}
 
 		/// <summary>

@@ -79,6 +79,10 @@ namespace SARS2
 			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
+			// Mono lays the text box of a NumericUpDown under its buttons, where right-aligned
+			// numbers are hidden: put the text box in front so the buttons are laid out first.
+			foreach (Control c in this.Controls)
+				if (c is NumericUpDown) c.Controls[1].BringToFront();
 		}
 
 		/// <summary>

@@ -60,19 +60,37 @@ public class SettingsTests
 		Directory.Delete(Path.Combine(Ui.Dir, "settings"), true);
 	}
 
+	/// <summary>The names of the NumericUpDowns in c whose text box reaches under their buttons.</summary>
+	static string Hidden(Control c)
+	{
+		string names = "";
+		foreach (Control n in c.Controls)
+			if (n is NumericUpDown)
+			{
+				Control text = n.Controls[0] is TextBox ? n.Controls[0] : n.Controls[1];
+				Control buttons = n.Controls[0] is TextBox ? n.Controls[1] : n.Controls[0];
+				if (text.Right > buttons.Left) names += n.Name + " ";
+			}
+			else names += Hidden(n);
+		return names;
+	}
+
 	[Fact]
 	public void DefaultGhostSettingsEditedFromCommonSettingsAreSaved()
 	{
+		string hidden = null;
 		Ui.Editor(new CommonOption(), f =>
 		{
 			// the default per-ghost settings, in GhostConfig opened from ConfigDlg
 			Ui.Answers.Enqueue(d => d.BeginInvoke((MethodInvoker)delegate
 			{
+				hidden = Hidden(d);
 				Ui.Get<Button>(d, "btnChgDefGOpt").PerformClick();
 				d.DialogResult = DialogResult.OK;
 			}));
 			Ui.Answers.Enqueue(g =>
 			{
+				hidden += Hidden(g);
 				Ui.Get<TextBox>(g, "txtGOPrefix").Text = "\\_z";
 				g.DialogResult = DialogResult.OK;
 			});
@@ -82,6 +100,7 @@ public class SettingsTests
 		});
 		GhostOption d0 = (GhostOption)YCommon.ConfigManager.LoadConfig(Path.Combine(Ui.Dir, "default.xml"), typeof(GhostOption));
 		Assert.Equal("\\_z", d0.Prefix);
+		Assert.Equal("", hidden);                               // every number box of both shows its number
 	}
 
 	[Fact]
