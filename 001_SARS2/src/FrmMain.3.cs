@@ -245,6 +245,10 @@ namespace SARS2
 		private void FrmMain_Closed(object sender, System.EventArgs e)
 		{
 			//隠したIconを元に戻す
+			// Mono still reads the window as minimized here: showing it would send it back to the tray,
+			// and a tray icon left shown is taken down by its finalizer, which hangs the exit.
+			this.SizeChanged -= new System.EventHandler(this.FrmMain_SizeChanged);
+			nIcoMain.Visible = false;
 			this.Visible = true;
 			WindowState = FormWindowState.Normal;
 			//最後の設定

@@ -479,6 +479,15 @@ public class GhostTests
 			Ui.Pump();
 			Assert.True(f.IsDisposed);
 		});
+		// 終了 straight from the tray: the icon taken down, the window saved as it was shown
+		Ui.Editor(new CommonOption { InsertTrayAtMinimized = true, ShowToolBar = true }, f =>
+		{
+			WindowManagerMinimizes(f, true);
+			Get<MenuItem>(f, "cmenuTrayExit").PerformClick();
+			Ui.Pump();
+			Assert.False(Get<NotifyIcon>(f, "nIcoMain").Visible);
+		});
+		Assert.True(((CommonOption)YCommon.ConfigManager.LoadConfig(At("sars2option.xml"), typeof(CommonOption))).ShowToolBar);
 	}
 
 	// ---------------------------------------------------------------- job 27: outside tools
