@@ -22,7 +22,6 @@ namespace SSTPHost
 	{
 		const string FineApp = "FineHost";
 		static readonly string[] Targets = { "テスト", "雑談" };
-		static readonly Encoding ShiftJIS = Encoding.GetEncoding("Shift-JIS");
 		static string sakura = "さくら";
 		static string kero = "うにゅう";
 		static string ghostId = "sstphost" + System.Diagnostics.Process.GetCurrentProcess().Id;
@@ -35,9 +34,7 @@ namespace SSTPHost
 			Console.OutputEncoding = new UTF8Encoding(false);
 			if (args.Length > 0) sakura = args[0];
 			if (args.Length > 1) kero = args[1];
-			string dir = Environment.GetEnvironmentVariable("SSTP_STANDIN_DIR");
-			if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "sstp-standin");
-			Directory.CreateDirectory(dir);
+			string dir = StandIn.Folder();
 
 			TcpListener ghost = Listen();
 			TcpListener fine = Listen();
@@ -57,8 +54,8 @@ namespace SSTPHost
 			File.WriteAllText(windowFile, clientPort.ToString());
 
 			Console.CancelKeyPress += delegate { Remove(); };
-			Serve(ghost, "ghost", ShiftJIS, req => AnswerSSTP(req, true));
-			Serve(fine, "FINE", ShiftJIS, req => AnswerSSTP(req, false));
+			Serve(ghost, "ghost", StandIn.ShiftJIS, req => AnswerSSTP(req, true));
+			Serve(fine, "FINE", StandIn.ShiftJIS, req => AnswerSSTP(req, false));
 			Serve(client, "SSTP Bottle Client", Encoding.UTF8, AnswerClient);
 			Console.WriteLine("SSTPHost: ghost " + sakura + "/" + kero + " port " + ghostPort + ", FINE application "
 				+ FineApp + " port " + finePort + ", SSTP Bottle Client port " + clientPort + ", folder " + dir);
@@ -160,10 +157,10 @@ namespace SSTPHost
 				byte[] old = new byte[n];
 				Marshal.Copy(p + 4, old, 0, n);
 				StringBuilder sb = new StringBuilder();
-				foreach (string line in ShiftJIS.GetString(old).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+				foreach (string line in StandIn.ShiftJIS.GetString(old).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
 					if (!line.StartsWith(prefix)) sb.Append(line + "\r\n");
 				foreach (string line in add) sb.Append(line + "\r\n");
-				byte[] text = ShiftJIS.GetBytes(sb.ToString());
+				byte[] text = StandIn.ShiftJIS.GetBytes(sb.ToString());
 				byte[] block = new byte[65536];
 				BitConverter.GetBytes(4 + text.Length).CopyTo(block, 0);
 				text.CopyTo(block, 4);

@@ -5,6 +5,9 @@ using System;
 using System.IO;
 using System.Text;
 
+// SSTPHost, the other side of the stand-in, meets the library in the same folder
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("SSTPHost")]
+
 namespace SSTPLib
 {
 	public enum SSTPMethod { SEND, NOTIFY }
