@@ -798,6 +798,7 @@ namespace SARS2
 				defgopt = dlg.opt;
 				isChgDefGOpt = true;
 			}
+			dlg.Dispose();
 		}
 
 		private void chkCheckCopyClipboard_CheckedChanged(object sender, System.EventArgs e)

@@ -1035,6 +1035,7 @@ namespace SARS2
 				catch(Exception ex)
 				{
 					debug.Warning("OnFineSetScript try failure:"+ex.Message);
+					return false;
 				}
 			}
 			else
@@ -1066,6 +1067,7 @@ namespace SARS2
 				catch(Exception ex)
 				{
 					debug.Warning("OnFireSetScriptPartial try failure:"+ex.Message);
+					return false;
 				}
 			}
 			else

@@ -292,9 +292,9 @@ namespace SARS2
 			// 非シフトなら書き込み
 			if (!isShift)
 			{
-				// A missing preset array or an empty slot returns false, so the F key falls back
-				// to default handling and the script is left unchanged.
-				if (goption.PresetScript == null)
+				// A missing preset array, a slot it does not hold or an empty slot returns false,
+				// so the F key falls back to default handling and the script is left unchanged.
+				if (goption.PresetScript == null || goption.PresetScript.Length <= key)
 					return false;
 				if (goption.PresetScript[key] == null)
 					return false;
@@ -305,13 +305,12 @@ namespace SARS2
 			// シフトなら保存
 			else
 			{
-				// Before saving, the preset array is recreated with exactly six slots (0 to 5).
-				// This keeps index 5, used by the restore buffer, valid even if the loaded options
-				// held fewer entries.
+				// Before saving, the preset array is resized to exactly six slots (0 to 5), keeping
+				// the scripts it held. This keeps index 5, used by the restore buffer, valid even if
+				// the loaded options held fewer entries.
 				if (goption.PresetScript == null ||
 					goption.PresetScript.Length != 6)
-					goption.PresetScript = new string[]
-						{null,null,null,null,null,null};
+					Array.Resize(ref goption.PresetScript, 6);
 				if (scriptsets != null &&
 					tabMain.SelectedTab == tpSVG)
 				{
@@ -802,9 +801,10 @@ namespace SARS2
 				this.rebuildScript();
 			// The "sakura" and "unyu" properties of the SVG give the target ghost and its
 			// partner's name.
-			this.Send(txtScript.Text,
+			if (!this.Send(txtScript.Text,
 				svg.GetProperty("sakura"),
-				svg.GetProperty("unyu"));
+				svg.GetProperty("unyu")))
+				return;
 
 			// 送信回数を計算
 			if (this.isDefaultGOption)
@@ -828,7 +828,8 @@ namespace SARS2
 		/// </summary>
 		/// <param name="script">送信スクリプト</param>
 		/// <param name="ifghost">宛先ゴースト</param>
-		public void Send(string script, string ifghost,
+		/// <returns>多重送信防止か警告で送らなかったときfalse</returns>
+		public bool Send(string script, string ifghost,
 			string unyuname)
 		{
 			// The clipboard copy happens before the duplicate and busy checks, so it takes place
@@ -838,7 +839,7 @@ namespace SARS2
 
 			// 多重送信防止
 			if (btnSend.Tag != null)
-				return;
+				return false;
 
 			// 警告
 			if (this.lastSendScript != null && 
@@ -849,7 +850,7 @@ namespace SARS2
 					"同じことを２度言わせるな警告",MessageBoxButtons.YesNo,MessageBoxIcon.Warning,
 					MessageBoxDefaultButton.Button2);
 				if (dr == DialogResult.No)
-					return;
+					return false;
 			}
 
 			// The script is recorded before the send happens, so a failed send still counts as the
@@ -894,6 +895,7 @@ namespace SARS2
 			this.dsstp.Update();
 			this.dsstp.Notify11("SARS2",null,"OnApplicationExist",
 				new string[]{"SARS2",ifghost},false);
+			return true;
 		}
 
 		/// <summary>

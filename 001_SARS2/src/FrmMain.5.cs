@@ -686,6 +686,7 @@ namespace SARS2
 				Graphics g = Graphics.FromImage(bmp);
 				
 				g.DrawImage(biginal,0,0,biginal.Width,biginal.Height);
+				biginal.Dispose();
 				
 				this.frmSelecter.svgpicMain.SVGBitmap = bmp;
 				g.Dispose();

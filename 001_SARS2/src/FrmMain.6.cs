@@ -191,6 +191,11 @@ namespace SARS2
 			{
 				debug.Warning("定型句ファイル " + path + " の読み込みに失敗しました：" + e.Message);
 			}
+			finally
+			{
+				if (sr != null)
+					sr.Close();
+			}
 		}
 
 		/// <summary>
@@ -238,6 +243,7 @@ namespace SARS2
 					}
 					i++;
 				}
+				sr.Close();
 			}
 			catch (Exception e)
 			{

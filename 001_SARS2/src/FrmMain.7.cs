@@ -223,6 +223,8 @@ namespace SARS2
 				}
 			}catch(Exception ex){
 				debug.Warning("リンクメニューファイルの読み込みに失敗しました："+ex.Message);
+			}finally{
+				if(sr!=null)sr.Close();
 			}
 			
 			
@@ -363,8 +365,8 @@ namespace SARS2
 			if(this.animbmp==null)return;
 			this.seqno=new Dictionary<int, int>();
 			foreach(int spid in seqsets.Keys){
-				// Counters start at 1, so the first tick shows frame index 1 rather than 0.
-				seqno[spid]=1;
+				// Counters start at 0, so the first tick shows frame index 0.
+				seqno[spid]=0;
 			}
 		}
 		

@@ -924,28 +924,26 @@ namespace SARS2
 
 		private void GhostConfig_Load(object sender, System.EventArgs e)
 		{
-			// A value outside a control's Minimum or Maximum makes the Value setter throw, and the
-			// catch then skips every assignment after it, so those controls keep their designer
-			// defaults. Keep the order in mind when adding fields.
+			// A value outside a control's Minimum or Maximum is shown as the nearest of the two,
+			// since the Value setter would throw and the catch skip every assignment after it.
 			try
 			{
-				this.numGOChangeN.Value = opt.WaitOnChangeHU;
+				this.numGOChangeN.Value = inRange(this.numGOChangeN, opt.WaitOnChangeHU);
 				// The line-break counts are doubles held in controls with one decimal place and a
 				// 0.5 step, for example 1.5.
-				this.numGOChgSN.Value = (decimal)opt.NewLineOnChangeSurface;
-				this.numGOChgSurW.Value = opt.WaitOnChangeSurface;
+				this.numGOChgSN.Value = inRange(this.numGOChgSN, (decimal)opt.NewLineOnChangeSurface);
+				this.numGOChgSurW.Value = inRange(this.numGOChgSurW, opt.WaitOnChangeSurface);
 				// The surface controls allow -1 up to 9999, since the designer's Minimum decimal
 				// carries the sign bit in its flags word.
-				this.numGODefaultH.Value = opt.DefaultSurfaceH;
-				this.numGODefaultU.Value = opt.DefaultSurfaceU;
-				this.numGOExW.Value = opt.WaitAtEx;
-				this.numGOMaruW.Value = opt.WaitAtMaru;
-				this.numGOSecondN.Value = (decimal)opt.NewLineOnSecondTalk;
-				this.numGOTenW.Value = opt.WaitAtTen;
-				// The wait unit has a Minimum of 1, so a stored 0 throws here and skips the rest
-				// of the loading.
-				this.numGOWaitUnit.Value = opt.WaitChangeUnit;
-				this.numGONLUnit.Value = (decimal)opt.NewLineChangeUnit;
+				this.numGODefaultH.Value = inRange(this.numGODefaultH, opt.DefaultSurfaceH);
+				this.numGODefaultU.Value = inRange(this.numGODefaultU, opt.DefaultSurfaceU);
+				this.numGOExW.Value = inRange(this.numGOExW, opt.WaitAtEx);
+				this.numGOMaruW.Value = inRange(this.numGOMaruW, opt.WaitAtMaru);
+				this.numGOSecondN.Value = inRange(this.numGOSecondN, (decimal)opt.NewLineOnSecondTalk);
+				this.numGOTenW.Value = inRange(this.numGOTenW, opt.WaitAtTen);
+				// The wait unit has a Minimum of 1, so a stored 0 is shown as 1.
+				this.numGOWaitUnit.Value = inRange(this.numGOWaitUnit, opt.WaitChangeUnit);
+				this.numGONLUnit.Value = inRange(this.numGONLUnit, (decimal)opt.NewLineChangeUnit);
 				
 				this.txtGOPrefix.Text = opt.Prefix;
 				this.txtGOReplaceN.Text = opt.NewLineReplace;
@@ -961,14 +959,22 @@ namespace SARS2
 				this.chkParseS.Checked = opt.ParseSurface;
 				this.chkEnterNewLine.Checked = opt.EnterisNewLine;
 				
-				this.numScopeNum.Value = opt.Scope;
-				this.numAddNum.Value = opt.AddButton;
+				this.numScopeNum.Value = inRange(this.numScopeNum, opt.Scope);
+				this.numAddNum.Value = inRange(this.numAddNum, opt.AddButton);
 
 				this.txtNotNormalize.Text = opt.NotNormalizeSurfaces;
 			}
 			catch (Exception)
 			{
 			}
+		}
+
+		/// <summary>
+		/// 範囲外の値はそのコントロールの最小値か最大値にして返す。
+		/// </summary>
+		private static decimal inRange(NumericUpDown num, decimal v)
+		{
+			return Math.Min(num.Maximum, Math.Max(num.Minimum, v));
 		}
 
 		/// <summary>
@@ -1021,7 +1027,7 @@ namespace SARS2
 		private void btnGOSurfacesTXTRef_Click(object sender, System.EventArgs e)
 		{
 			//ファイル参照
-			this.oFDGConfig.InitialDirectory = Application.ExecutablePath;
+			this.oFDGConfig.InitialDirectory = Application.StartupPath;
 			// If the user cancels the dialog, the path is cleared rather than left unchanged.
 			DialogResult dr = this.oFDGConfig.ShowDialog(this);
 			if (dr == DialogResult.OK)
@@ -1034,7 +1040,7 @@ namespace SARS2
 		{
 			// This shares one dialog with the surface-table browse button, so the filter and
 			// RestoreDirectory apply to both.
-			this.oFDGConfig.InitialDirectory = Application.ExecutablePath;
+			this.oFDGConfig.InitialDirectory = Application.StartupPath;
 			DialogResult dr = this.oFDGConfig.ShowDialog(this);
 			if (dr == DialogResult.OK)
 				this.txtGOTeikeiMenu.Text = YCommon.PathChanger.Absolute2Relative(Application.ExecutablePath, this.oFDGConfig.FileName);
@@ -1051,10 +1057,12 @@ namespace SARS2
 			// unless OK is pressed. A null script leaves the box empty.
 			if (opt.CustomClearScript != null) f.txtMain.Lines = (string[])opt.CustomClearScript.Clone();
 			DialogResult dr = f.ShowDialog(this);
+			string[] lines = f.txtMain.Lines;
+			f.Dispose();
 			// Any result other than OK keeps the previous script.
 			if (dr != DialogResult.OK) return;
 			//OK時
-			opt.CustomClearScript = (string[])f.txtMain.Lines.Clone();
+			opt.CustomClearScript = (string[])lines.Clone();
 		}
 	}
 }

@@ -144,7 +144,8 @@ namespace SARS2
             else
             {
                 // Drawn at 33 x 33 so the extra highlight row and column are included.
-                e.Graphics.DrawImage(CreateDisanabledImage(img), x, y, imageWidth + 1, imageHeight + 1);
+                using (Image disabled = CreateDisanabledImage(img))
+                    e.Graphics.DrawImage(disabled, x, y, imageWidth + 1, imageHeight + 1);
             }
         }
 
@@ -186,14 +187,17 @@ namespace SARS2
         private static void DrawMenuCheckmark(DrawItemEventArgs e, bool radio, Color foreColor, int x, int y)
         {
             Bitmap bmp = new Bitmap(imageWidth, imageHeight);
-            ControlPaint.DrawMenuGlyph(Graphics.FromImage(bmp), 0, 0, imageWidth, imageHeight, radio ? MenuGlyph.Bullet : MenuGlyph.Checkmark);
+            using (Graphics g = Graphics.FromImage(bmp))
+                ControlPaint.DrawMenuGlyph(g, 0, 0, imageWidth, imageHeight, radio ? MenuGlyph.Bullet : MenuGlyph.Checkmark);
             if ((e.State & DrawItemState.Disabled) != 0)
             {
                 // Same etched effect as the disabled text: the light copy goes first, offset by
                 // one pixel.
-                e.Graphics.DrawImage(bmp, new Rectangle(x + 1, y + 1, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, CreateImageAttributes(SystemColors.ControlLightLight));
+                using (ImageAttributes light = CreateImageAttributes(SystemColors.ControlLightLight))
+                    e.Graphics.DrawImage(bmp, new Rectangle(x + 1, y + 1, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, light);
             }
-            e.Graphics.DrawImage(bmp, new Rectangle(x, y, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, CreateImageAttributes(foreColor));
+            using (ImageAttributes attr = CreateImageAttributes(foreColor))
+                e.Graphics.DrawImage(bmp, new Rectangle(x, y, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, attr);
             bmp.Dispose();
         }
 

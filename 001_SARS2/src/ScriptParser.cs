@@ -795,11 +795,11 @@ namespace SARS2
                             if (succ)
                             {
                                 // A surface tag is written only when it differs from that scope's
-                                // current surface, unless the number is in the not-normalize list,
-                                // which is always written.
-                                if (nowSufcenums[scope] != sufcenum || isNotNormalizeSurface(sufcenum))
+                                // current surface, unless the number is in the not-normalize list
+                                // or the scope is past the ten kept here, which is always written.
+                                if (scope >= nowSufcenums.Length || nowSufcenums[scope] != sufcenum || isNotNormalizeSurface(sufcenum))
                                 {
-                                    nowSufcenums[scope] = sufcenum;
+                                    if (scope < nowSufcenums.Length) nowSufcenums[scope] = sufcenum;
                                     ret.Append(@"\s[" + sufcenum.ToString() + "]");
                                 }
                                 i = en;

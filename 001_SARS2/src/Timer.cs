@@ -90,10 +90,14 @@ namespace SARS2
 				bool ret = false;
 				// A time earlier than now wraps forward by 24 hours, so 23:58 checked at 00:01
 				// gives 23:57 away and does not match, while 00:03 checked at 23:59 gives 4
-				// minutes and matches.
+				// minutes and matches, its weekday or day being tomorrow's.
 				TimeSpan ts = setting[i].time - tm.TimeOfDay;
+				DateTime day = tm;
 				if (ts.TotalMinutes < 0)
+				{
 					ts = (new TimeSpan(24, 0, 0)) + ts;
+					day = tm.AddDays(1);
+				}
 				// A zero gap counts, so the window is from now up to and including five minutes
 				// ahead.
 				if (ts.TotalMinutes <= 5)
@@ -104,11 +108,11 @@ namespace SARS2
 							ret = true;
 							break;
 						case WEEKLY:
-							if (weekday2int(tm.DayOfWeek) == setting[i].day)
+							if (weekday2int(day.DayOfWeek) == setting[i].day)
 								ret = true;
 							break;
 						case MONTHLY:
-							if (tm.Day == setting[i].day)
+							if (day.Day == setting[i].day)
 								ret = true;
 							break;
 						default:

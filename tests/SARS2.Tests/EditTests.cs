@@ -329,5 +329,14 @@ public class EditTests
 			Menu(f, "menuRestoreBuffer");
 			Assert.Equal("0 s0 w0 n0 二 | 1 s10 w18 n0 ", Lines(f));
 		});
+
+		// an option file that keeps fewer than six presets: they stay when the buffer is added
+		GhostOption few = ScriptParserTests.Defaults();
+		few.PresetScript = new[] { "\\h\\s[0]一\\e" };
+		Edit(few, f =>
+		{
+			Assert.True(Key(f, Keys.F1));
+			Assert.Equal("0 s0 w0 n0 一", Lines(f));
+		});
 	}
 }

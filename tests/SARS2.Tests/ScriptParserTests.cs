@@ -73,6 +73,10 @@ public class ScriptParserTests
 		p = Parse(mid, g);
 		Assert.Equal("0 s0 w0 n0 あ\\s[5]い | 1 s10 w0 n0 う | 0 s5 w0 n0 え", Describe(p.ss));
 		Assert.Equal(normal, p.makeScript());
+
+		// a scope past \p[9] typed in the text keeps every surface tag after it
+		const string tenth = "\\h\\s[0]あ\\p[10]\\s[3]い\\s[3]う\\e";
+		Assert.Equal(tenth, Parse(tenth, g).makeScript());
 	}
 
 	[Fact]

@@ -79,6 +79,12 @@ public class SettingsTests
 	public void DefaultGhostSettingsEditedFromCommonSettingsAreSaved()
 	{
 		string hidden = null;
+		decimal unit = 0;
+		// a wait unit below its box's range, written by hand, and a setting the box loads after it
+		GhostOption old = ScriptParserTests.Defaults();
+		old.WaitChangeUnit = 0;
+		old.NotNormalizeSurfaces = "5";
+		old.PresetScript = new[] { "\\h\\s[0]一\\e" };      // fewer than six presets
 		Ui.Editor(new CommonOption(), f =>
 		{
 			// the default per-ghost settings, in GhostConfig opened from ConfigDlg
@@ -91,15 +97,19 @@ public class SettingsTests
 			Ui.Answers.Enqueue(g =>
 			{
 				hidden += Hidden(g);
+				unit = Ui.Get<NumericUpDown>(g, "numGOWaitUnit").Value;
 				Ui.Get<TextBox>(g, "txtGOPrefix").Text = "\\_z";
 				g.DialogResult = DialogResult.OK;
 			});
 			Menu(f, "menuConfig");
 			Ui.Pump();
 			Assert.Equal("\\_z", Ui.Get<GhostOption>(f, "goption").Prefix);
-		});
+			Assert.False((bool)Ui.Call(f, "ProcessDialogKey", Keys.F3));
+			Ui.Get<MenuItem>(f, "menuRestoreBuffer").PerformClick();
+		}, "default.xml", old);
 		GhostOption d0 = (GhostOption)YCommon.ConfigManager.LoadConfig(Path.Combine(Ui.Dir, "default.xml"), typeof(GhostOption));
 		Assert.Equal("\\_z", d0.Prefix);
+		Assert.Equal(new object[] { 1m, 1, "5" }, new object[] { unit, d0.WaitChangeUnit, d0.NotNormalizeSurfaces });
 		Assert.Equal("", hidden);                               // every number box of both shows its number
 	}
 

@@ -250,8 +250,8 @@ public class SvgTests
 	{
 		WithEditor(f =>
 		{
-			// two lines on surface 30 (cell 7, sequential 8>9>*)
-			Ui.Get<TextBox>(f, "txtScript").Text = "\\t\\u\\s[10]\\h\\s[30]あ\\u\\s[30]い\\e";
+			// two lines on surface 30 (cell 7, sequential 8>9>*), one on 20 (cell 6, a sequence of one pattern: 11)
+			Ui.Get<TextBox>(f, "txtScript").Text = "\\t\\u\\s[10]\\h\\s[30]あ\\u\\s[30]い\\h\\s[20]う\\e";
 			f.refreshSVGView();
 			f.ActiveControl = Arr<TextBox>(f, "txtSSs")[0];
 			PictureBox[] pics = Arr<PictureBox>(f, "picSurfaces");
@@ -270,6 +270,8 @@ public class SvgTests
 			int[] active = run(SEQANIMESTYLE.ACTIVE);
 			Assert.Contains(active[0], new[] { 8, 9 });
 			Assert.Contains(active[1], new[] { 8, 9 });
+			for (int i = 0; i < 300 && Sprite(pics[2].Image) != 11; i++) Ui.Pump(1);
+			Assert.Equal(11, Sprite(pics[2].Image));
 		});
 	}
 
