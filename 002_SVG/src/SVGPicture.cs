@@ -247,7 +247,7 @@ namespace SVG
 			Dictionary<int, List<string>> aliases = new Dictionary<int, List<string>>();
 			if (this.def != null)
 			{
-				foreach (FaceSet fs in this.def.GetFaseSets())
+				foreach (FaceSet fs in this.def.GetFaceSets())
 				{
 					if (!faces.ContainsKey(fs.spriteno)) faces[fs.spriteno] = new List<int>();
 					faces[fs.spriteno].Add(fs.surfaceno);

@@ -58,46 +58,46 @@ namespace SVG
 		}
 
 		/// <summary>
-		/// Returns the first face for NOSPRITE, and NOSPRITE after the last face or for an unknown
-		/// face. This allows wrap-around stepping from NOSPRITE.
+		/// Returns the first face for NOSURFACE, and NOSURFACE after the last face or for an unknown
+		/// face. This allows wrap-around stepping from NOSURFACE.
 		/// </summary>
 		public int GetNextSurfaceNo(int surfaceno)
 		{
-			if (this.svgdefine==null || this.svgdefine.Count==0) return NOSPRITE;
+			if (this.svgdefine==null || this.svgdefine.Count==0) return NOSURFACE;
 
-			if (surfaceno == NOSPRITE) return ((FaceSet)this.svgdefine[0]).surfaceno;
+			if (surfaceno == NOSURFACE) return ((FaceSet)this.svgdefine[0]).surfaceno;
 
 			for (int i = 0; i < this.svgdefine.Count; i++)
 			{
 				if (((FaceSet)this.svgdefine[i]).surfaceno == surfaceno)
 				{
-					if (i == this.svgdefine.Count - 1) return NOSPRITE;
+					if (i == this.svgdefine.Count - 1) return NOSURFACE;
 					return ((FaceSet)this.svgdefine[i + 1]).surfaceno;
 				}
 			}
-			return NOSPRITE;
+			return NOSURFACE;
 		}
 
 		public int GetPrevSurfaceNo(int surfaceno)
 		{
-			if (this.svgdefine == null || this.svgdefine.Count == 0) return NOSPRITE;
+			if (this.svgdefine == null || this.svgdefine.Count == 0) return NOSURFACE;
 
-			// Backward counterpart: NOSPRITE starts from the last face, and the first face returns
-			// NOSPRITE.
-			if (surfaceno == NOSPRITE) return ((FaceSet)this.svgdefine[this.svgdefine.Count-1]).surfaceno;
+			// Backward counterpart: NOSURFACE starts from the last face, and the first face returns
+			// NOSURFACE.
+			if (surfaceno == NOSURFACE) return ((FaceSet)this.svgdefine[this.svgdefine.Count-1]).surfaceno;
 
 			for (int i = 0; i < this.svgdefine.Count; i++)
 			{
 				if (((FaceSet)this.svgdefine[i]).surfaceno == surfaceno)
 				{
-					if (i == 0) return NOSPRITE;
+					if (i == 0) return NOSURFACE;
 					return ((FaceSet)this.svgdefine[i - 1]).surfaceno;
 				}
 			}
-			return NOSPRITE;
+			return NOSURFACE;
 		}
 
-		public FaceSet[] GetFaseSets()
+		public FaceSet[] GetFaceSets()
 		{
 			return (FaceSet[])(this.svgdefine.ToArray(typeof(FaceSet)));
 		}
@@ -346,9 +346,7 @@ namespace SVG
 			string buf = str.Trim();
 			if (buf == "" || buf.StartsWith("SVG3:")) return;
 
-			string token = buf.Trim();
-
-			string[] ss = token.Split(':');
+			string[] ss = buf.Split(':');
 			if (ss.Length != 2)
 			{
 				debug.Warning(str + " は正しく:で区切られたブロックではありません。無視します。");
@@ -478,7 +476,7 @@ namespace SVG
 					try
 					{
 						int faceno = int.Parse(ss[0]);
-						int index = int.Parse(ss[1]);;
+						int index = int.Parse(ss[1]);
 						this.addFaceSet(faceno, index);
 
 					}
@@ -503,7 +501,7 @@ namespace SVG
 		{
 			debug.Trace(" num:" + (svgdefine.Count + 1) + " face:" + faceno + " index:" + index);
 
-			bool flag = true;
+			bool isNew = true;
 			// An index of -1 is not stored. An index of -2 removes every mapping for this face
 			// instead of adding one.
 			if (index == -1) return;
@@ -531,7 +529,7 @@ namespace SVG
 				if (f.surfaceno == faceno && f.spriteno == index)
 				{
 					debug.Warning("既に存在するスプライトとサーフィスの組み合わせが指定されました。無視します。(" + index + "," + faceno + ")");
-					flag = false;
+					isNew = false;
 					break;
 				}
 				// A face already mapped to another image is overwritten in place rather than added
@@ -540,7 +538,7 @@ namespace SVG
 				{
 					debug.Warning("サーフィス番号 " + faceno + " は既に存在するため、" + index + " で上書きされます。");
 					f.spriteno = index;
-					flag = false;
+					isNew = false;
 					break;
 				}
 				// Several faces may share one image. This is warned about once per call but still
@@ -553,7 +551,7 @@ namespace SVG
 			}
 
 
-			if (flag)
+			if (isNew)
 			{
 				FaceSet f = new FaceSet();
 				f.surfaceno = faceno;
@@ -588,7 +586,7 @@ namespace SVG
 			 
 			foreach(string key in this.properties.Keys)
 			{
-				sb.Append(key.ToString());
+				sb.Append(key);
 				sb.Append("=");
 				sb.Append(this.properties[key].ToString());
 				sb.Append("\r\n");
@@ -596,7 +594,7 @@ namespace SVG
 			return sb.ToString();
 		}
 
-		public Hashtable GetPropertieTable()
+		public Hashtable GetPropertyTable()
 		{
 			return (Hashtable)this.properties.Clone();
 		}
@@ -618,7 +616,7 @@ namespace SVG
 			}
 			else
 			{
-				throw new ArgumentException("object is not a Temperature");
+				throw new ArgumentException("object is not a FaceSet");
 			}
 		}
 	}

@@ -74,7 +74,7 @@ public class SvgTests
 	{
 		SVGDef d = Read("test1.txt");
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 11, 6, 7, 8, 9, 10, 11, 3 },
-			Array.ConvertAll(d.GetFaseSets(), fs => fs.spriteno));
+			Array.ConvertAll(d.GetFaceSets(), fs => fs.spriteno));
 		Assert.Equal(new[] { 5, 11 }, d.GetSurfaceId(11));
 		Assert.Equal(SVGDef.NOSPRITE, d.GetSpriteId(13));
 		Assert.Equal("SVG1|テスト一|うにゅ一|test3.png", string.Join("|", d.GetProperty("version"),
@@ -87,8 +87,8 @@ public class SvgTests
 		SVGDef d = Read("test3.txt");
 		// 0-3:* same cell; 10-11:+ goes on from the last cell (3); 20:6 / 21:6 bare lines share one
 		// cell; 31:-1 is not stored; 3:-2 removes face 3.
-		Assert.Equal(new[] { 0, 1, 2, 10, 11, 20, 21, 30 }, Array.ConvertAll(d.GetFaseSets(), fs => fs.surfaceno));
-		Assert.Equal(new[] { 0, 1, 2, 4, 5, 6, 6, 7 }, Array.ConvertAll(d.GetFaseSets(), fs => fs.spriteno));
+		Assert.Equal(new[] { 0, 1, 2, 10, 11, 20, 21, 30 }, Array.ConvertAll(d.GetFaceSets(), fs => fs.surfaceno));
+		Assert.Equal(new[] { 0, 1, 2, 4, 5, 6, 6, 7 }, Array.ConvertAll(d.GetFaceSets(), fs => fs.spriteno));
 		Assert.Equal(new[] { 20, 21 }, d.GetSurfaceId(6));
 		Assert.Empty(d.GetSurfaceId(3));
 		Assert.Equal("SVG3|テスト三|テストゴースト|SARS2チーム|test3.png", string.Join("|", d.GetProperty("version"),
