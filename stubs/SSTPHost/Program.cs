@@ -151,7 +151,7 @@ namespace SSTPHost
 			try
 			{
 				IntPtr p = fmo.m_hNativeAddress;
-				int length = Math.Min(Marshal.ReadInt32(p), 65536);
+				int length = Math.Min(Marshal.ReadInt32(p), FMO.Size);
 				int n = 0;
 				while (n < length - 4 && Marshal.ReadByte(p, 4 + n) != 0) n++;
 				byte[] old = new byte[n];
@@ -161,7 +161,7 @@ namespace SSTPHost
 					if (!line.StartsWith(prefix)) sb.Append(line + "\r\n");
 				foreach (string line in add) sb.Append(line + "\r\n");
 				byte[] text = StandIn.ShiftJIS.GetBytes(sb.ToString());
-				byte[] block = new byte[65536];
+				byte[] block = new byte[FMO.Size];
 				BitConverter.GetBytes(4 + text.Length).CopyTo(block, 0);
 				text.CopyTo(block, 4);
 				Marshal.Copy(block, 0, p, block.Length);
