@@ -452,13 +452,13 @@ namespace SARS2
                                 // stops the whole parse.
                                 return false;
                             }
-                            int sufcenum;
+                            int surfacenum;
                             string str = s2.Substring(endidx + 3, endidx2 - endidx - 3);
 
-                            bool succ = int.TryParse(str, out sufcenum);
+                            bool succ = int.TryParse(str, out surfacenum);
                             if (succ)
                             {
-                                ss[i].surfaceno = sufcenum;
+                                ss[i].surfaceno = surfacenum;
                                 break;
                             }
                             else
@@ -475,9 +475,7 @@ namespace SARS2
                 // Segments still without a surface get 0 for scope 0 and 10 for every other scope.
                 if (ss[i].surfaceno == -9999)
                 {
-                    int sufceno = ss[i].scopeno;
-
-                    if (sufceno == 0)
+                    if (ss[i].scopeno == 0)
                     {
                         ss[i].surfaceno = 0;
                     }
@@ -619,8 +617,7 @@ namespace SARS2
             }
             //改ページ
             ret.Append(@"\e");
-            string str = normalizeScript(ret.ToString());
-            return str;
+            return normalizeScript(ret.ToString());
         }
         string addWaitNewLine(string script)
         {
@@ -727,10 +724,9 @@ namespace SARS2
 
         private string normalizeScript(string str)
         {
-            int[] nowSufcenums = { -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999 };
+            int[] nowSurfacenums = { -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999, -9999 };
             int scope = -1;
             bool isEnableEscape = false;
-            bool isFound = false;
             StringBuilder ret = new StringBuilder();
             for (int i = 0; i < str.Length; i++)
             {
@@ -766,7 +762,6 @@ namespace SARS2
                             //[が見つからない場合
                             if (bn == -1)
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
@@ -776,13 +771,12 @@ namespace SARS2
                             //]が見つからない場合
                             if (en == -1)
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
                                 break;
                             }
-                            int sufcenum = 0;
+                            int surfacenum = 0;
                             //スコープ未定義の場合
                             if (scope < 0)
                             {
@@ -791,16 +785,16 @@ namespace SARS2
                                 continue;
                             }
                             
-                            bool succ = int.TryParse(str.Substring(bn + 1, en - bn - 1), out sufcenum);
+                            bool succ = int.TryParse(str.Substring(bn + 1, en - bn - 1), out surfacenum);
                             if (succ)
                             {
                                 // A surface tag is written only when it differs from that scope's
                                 // current surface, unless the number is in the not-normalize list
                                 // or the scope is past the ten kept here, which is always written.
-                                if (scope >= nowSufcenums.Length || nowSufcenums[scope] != sufcenum || isNotNormalizeSurface(sufcenum))
+                                if (scope >= nowSurfacenums.Length || nowSurfacenums[scope] != surfacenum || isNotNormalizeSurface(surfacenum))
                                 {
-                                    if (scope < nowSufcenums.Length) nowSufcenums[scope] = sufcenum;
-                                    ret.Append(@"\s[" + sufcenum.ToString() + "]");
+                                    if (scope < nowSurfacenums.Length) nowSurfacenums[scope] = surfacenum;
+                                    ret.Append(@"\s[" + surfacenum.ToString() + "]");
                                 }
                                 i = en;
                                 isEnableEscape = false;
@@ -808,7 +802,6 @@ namespace SARS2
                             }
                             else
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
@@ -819,7 +812,6 @@ namespace SARS2
                             //[が見つからない場合
                             if (bn2 == -1)
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
@@ -829,7 +821,6 @@ namespace SARS2
                             //]が見つからない場合
                             if (en2 == -1)
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
@@ -850,7 +841,6 @@ namespace SARS2
                             }
                             else
                             {
-                                isFound = true;
                                 ret.Append('\\');
                                 ret.Append(ch);
                                 isEnableEscape = false;
@@ -876,8 +866,7 @@ namespace SARS2
                     }
                 }
             }
-            string r = ret.ToString();
-            return r;
+            return ret.ToString();
         }
 
         private string buf;
