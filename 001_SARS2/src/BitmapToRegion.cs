@@ -51,8 +51,8 @@ namespace SARS2 {
 			// also compares alpha.
 			uint* pixelPtr = (uint*)bitmapData.Scan0.ToPointer();
 
-			int width = (int)boundsF.Width;
-			int height = (int)boundsF.Height;
+			int width = bounds.Width;
+			int height = bounds.Height;
 			GraphicsPath graphicsPath = new GraphicsPath();
 
 			for (int y = 0; y < height; y++) {

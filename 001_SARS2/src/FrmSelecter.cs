@@ -22,7 +22,7 @@ namespace SARS2 {
 		/// <summary>
 		/// Stays -1 until a surface is chosen by click or Return.
 		/// </summary>
-		public int surfaceno = -1;
+		public int surfaceno = SVG.SVGDef.NOSURFACE;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuView;
 		private System.Windows.Forms.MenuItem menuViewSurface;
@@ -285,9 +285,9 @@ namespace SARS2 {
 			// Uses the outer Size, so the test includes the border and menu, not only the client
 			// area.
 			System.Drawing.Rectangle rect = new Rectangle(this.Location,this.Size);
-			Rectangle mycrt = System.Windows.Forms.Screen.GetWorkingArea(this);
+			Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(this);
 
-			if(!mycrt.Contains(rect)) {
+			if(!workingArea.Contains(rect)) {
 				this.Location = prevPos;
 			}
 

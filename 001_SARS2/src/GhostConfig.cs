@@ -28,7 +28,7 @@ namespace SARS2
 		private System.Windows.Forms.Label label13;
 		private System.Windows.Forms.NumericUpDown numGOChgSN;
 		private System.Windows.Forms.Label label12;
-		private System.Windows.Forms.NumericUpDown numGOChangeN;
+		private System.Windows.Forms.NumericUpDown numGOChangeW;
 		private System.Windows.Forms.Label label7;
 		private System.Windows.Forms.Label label8;
 		private System.Windows.Forms.NumericUpDown numGODefaultU;
@@ -129,7 +129,7 @@ namespace SARS2
 			this.label13 = new System.Windows.Forms.Label();
 			this.numGOChgSN = new System.Windows.Forms.NumericUpDown();
 			this.label12 = new System.Windows.Forms.Label();
-			this.numGOChangeN = new System.Windows.Forms.NumericUpDown();
+			this.numGOChangeW = new System.Windows.Forms.NumericUpDown();
 			this.numGODefaultH = new System.Windows.Forms.NumericUpDown();
 			this.label7 = new System.Windows.Forms.Label();
 			this.label8 = new System.Windows.Forms.Label();
@@ -175,7 +175,7 @@ namespace SARS2
 			((System.ComponentModel.ISupportInitialize)(this.numGOSecondN)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGONLUnit)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGOChgSN)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numGOChangeN)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numGOChangeW)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGODefaultH)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGODefaultU)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGOWaitUnit)).BeginInit();
@@ -415,18 +415,18 @@ namespace SARS2
 			this.label12.Text = "改行";
 			this.label12.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// numGOChangeN
+			// numGOChangeW
 			// 
-			this.numGOChangeN.Location = new System.Drawing.Point(240, 40);
-			this.numGOChangeN.Maximum = new System.Decimal(new int[] {
+			this.numGOChangeW.Location = new System.Drawing.Point(240, 40);
+			this.numGOChangeW.Maximum = new System.Decimal(new int[] {
                                                         999,
                                                         0,
                                                         0,
                                                         0});
-			this.numGOChangeN.Name = "numGOChangeN";
-			this.numGOChangeN.Size = new System.Drawing.Size(56, 19);
-			this.numGOChangeN.TabIndex = 34;
-			this.numGOChangeN.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.numGOChangeW.Name = "numGOChangeW";
+			this.numGOChangeW.Size = new System.Drawing.Size(56, 19);
+			this.numGOChangeW.TabIndex = 34;
+			this.numGOChangeW.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 			// 
 			// numGODefaultH
 			// 
@@ -870,7 +870,7 @@ namespace SARS2
                                                                       this.label13,
                                                                       this.numGOChgSN,
                                                                       this.label12,
-                                                                      this.numGOChangeN,
+                                                                      this.numGOChangeW,
                                                                       this.numGODefaultH,
                                                                       this.label7,
                                                                       this.label8,
@@ -910,7 +910,7 @@ namespace SARS2
 			((System.ComponentModel.ISupportInitialize)(this.numGOSecondN)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGONLUnit)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGOChgSN)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numGOChangeN)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numGOChangeW)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGODefaultH)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGODefaultU)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numGOWaitUnit)).EndInit();
@@ -928,7 +928,7 @@ namespace SARS2
 			// since the Value setter would throw and the catch skip every assignment after it.
 			try
 			{
-				this.numGOChangeN.Value = inRange(this.numGOChangeN, opt.WaitOnChangeHU);
+				this.numGOChangeW.Value = inRange(this.numGOChangeW, opt.WaitOnChangeHU);
 				// The line-break counts are doubles held in controls with one decimal place and a
 				// 0.5 step, for example 1.5.
 				this.numGOChgSN.Value = inRange(this.numGOChgSN, (decimal)opt.NewLineOnChangeSurface);
@@ -987,7 +987,7 @@ namespace SARS2
 			{
 				// Casting decimal to int drops the fraction. The wait controls show no decimals,
 				// so nothing is lost from them.
-				opt.WaitOnChangeHU = (int)this.numGOChangeN.Value;
+				opt.WaitOnChangeHU = (int)this.numGOChangeW.Value;
 				// This keeps half steps, for example 2.5 line breaks.
 				opt.NewLineOnChangeSurface = (double)this.numGOChgSN.Value;
 				opt.WaitOnChangeSurface = (int)this.numGOChgSurW.Value;

@@ -103,18 +103,18 @@ namespace SARS2
             StringFormat sf = new StringFormat();
             sf.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
             PointF pointText = new PointF();
-            pointText.X = (float)(e.Bounds.Left + textLeft);
-            pointText.Y = (float)(e.Bounds.Top + (e.Bounds.Height - SystemInformation.MenuFont.Height) / 2);
+            pointText.X = e.Bounds.Left + textLeft;
+            pointText.Y = e.Bounds.Top + (e.Bounds.Height - SystemInformation.MenuFont.Height) / 2;
 
             Brush textBrush = new SolidBrush(colorText);
             DrawMenuText(e, Text, textBrush, pointText, sf);
             if (this.ShowShortcut && this.Shortcut != Shortcut.None)
             {
                 string shortcuttext = new KeysConverter().ConvertToString((Keys)this.Shortcut);
-                int widthShorcut = (int)e.Graphics.MeasureString(shortcuttext, SystemInformation.MenuFont, int.MaxValue, sf).Width;
+                int widthShortcut = (int)e.Graphics.MeasureString(shortcuttext, SystemInformation.MenuFont, int.MaxValue, sf).Width;
                 PointF pointShortcut = new PointF();
                 // Right-aligns the shortcut, leaving rightMargin (10 px) to the right edge.
-                pointShortcut.X = e.Bounds.Right - widthShorcut - rightMargin;
+                pointShortcut.X = e.Bounds.Right - widthShortcut - rightMargin;
                 pointShortcut.Y = pointText.Y;
                 DrawMenuText(e, shortcuttext, textBrush, pointShortcut, sf);
             }
@@ -144,12 +144,12 @@ namespace SARS2
             else
             {
                 // Drawn at 33 x 33 so the extra highlight row and column are included.
-                using (Image disabled = CreateDisanabledImage(img))
+                using (Image disabled = CreateDisabledImage(img))
                     e.Graphics.DrawImage(disabled, x, y, imageWidth + 1, imageHeight + 1);
             }
         }
 
-        private static Image CreateDisanabledImage(Image img)
+        private static Image CreateDisabledImage(Image img)
         {
             if (img == null)
             {

@@ -63,9 +63,7 @@ namespace SARS2
 						setting[settingnum] = ts;
 						settingnum++;
 					}
-					// The cap of 100 is checked against SUN, which happens to equal the array
-					// length of 100, so reading stops once the array is full.
-					if (settingnum == SUN)
+					if (settingnum == setting.Length)
 						break;
 				}
 				sr.Close();
