@@ -237,8 +237,7 @@ namespace SARS2
 				{
 					// FindString returns -1 when nothing matches, and setting SelectedIndex to -1
 					// clears the selection.
-					int fol = cboSendTo.FindString(coption.DefaultSendTo);
-					cboSendTo.SelectedIndex = fol;
+					cboSendTo.SelectedIndex = cboSendTo.FindString(coption.DefaultSendTo);
 				}
 			}
 		}
@@ -341,10 +340,9 @@ namespace SARS2
 			ListBox lst = sender as ListBox;
 			string line = lst.SelectedItem.ToString();
 			//サーフェス番号のみをセレクトする
-			string val = line;
 			// Split always returns at least one element, so the first comma field, the surface
 			// number, becomes \s[n].
-			string[] spl = val.Split(',');
+			string[] spl = line.Split(',');
 			if(spl.Length > 0)
 			{
 				txtScript.SelectedText = "\\s["+spl[0]+"]";
@@ -489,14 +487,14 @@ namespace SARS2
 		}
 		private void txtW_TextChanged(object sender, System.EventArgs e)
 		{
-			int co = 0;
+			int ix = 0;
 			TextBox t = sender as TextBox;
-            co = (int)t.Tag;
+            ix = (int)t.Tag;
 			int wai = 0;
 			// Text that does not parse stores 0 as the wait. The same applies to the newline value
 			// below.
 			int.TryParse(t.Text,out wai);
-			this.scriptsets[co].wait = wai;
+			this.scriptsets[ix].wait = wai;
 			dirtyFlag = true;
 			if(this.txtSubScript.Visible)
 			{
@@ -505,12 +503,12 @@ namespace SARS2
 		}
 		private void txtN_TextChanged(object sender, System.EventArgs e)
 		{
-			int co = 0;
+			int ix = 0;
 			TextBox t = sender as TextBox;
-            co = (int)t.Tag;
+            ix = (int)t.Tag;
 			double nln = 0;
 			double.TryParse(t.Text,out nln);
-			this.scriptsets[co].newline = nln;
+			this.scriptsets[ix].newline = nln;
 			dirtyFlag = true;
 			if(this.txtSubScript.Visible)
 			{
@@ -835,7 +833,7 @@ namespace SARS2
 				}
 			}
 		}
-		private void aplilfool()
+		private void aprilFool()
 		{
 			string path = Application.StartupPath+"\\ap.exe";
 			if(!System.IO.File.Exists(path))
@@ -893,8 +891,7 @@ namespace SARS2
 			{
 				// WM_COPYDATA carries a byte payload decoded as Shift-JIS. Result 1 tells the
 				// sender it was handled, and base.WndProc still runs for every message.
-				COPYDATASTRUCT cd = new COPYDATASTRUCT();
-				cd = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam,typeof(COPYDATASTRUCT));
+				COPYDATASTRUCT cd = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam,typeof(COPYDATASTRUCT));
 
 				//中身を読出し、処理へ渡す
 				if(cd.cbData > 0)
@@ -967,7 +964,7 @@ namespace SARS2
 				debug.Warning("Message "+text+" not contains keyword:HWnd");
 				return;
 			}
-			int.TryParse(ht["HWnd"].ToString(),out hwnd);
+			int.TryParse(ht["HWnd"],out hwnd);
 			// A missing or unparseable HWnd parses to 0. In that case there is no window to
 			// answer, so the message is only logged.
 			if(hwnd==0)
@@ -983,7 +980,7 @@ namespace SARS2
 				DSSTPSender.SendWMCopyData((IntPtr)hwnd,this.Handle,refusemsg,1000);
 				return;
 			}
-			mode = ht["Event"].ToString();
+			mode = ht["Event"];
 
 			//ここから送信パート
 			string response = "NOTIFY/1.0 200 OK\r\n";
@@ -1018,7 +1015,7 @@ namespace SARS2
 			string script;
 			if(ht.ContainsKey("Reference0"))
 			{
-				script = ht["Reference0"].ToString();
+				script = ht["Reference0"];
 			}
 			else
 			{
@@ -1051,7 +1048,7 @@ namespace SARS2
 			string script;
 			if(ht.ContainsKey("Reference0"))
 			{
-				script = ht["Reference0"].ToString();
+				script = ht["Reference0"];
 			}
 			else
 			{

@@ -69,12 +69,12 @@ namespace SARS2
 					if (selectedIndex == scriptsets.Count - 1)
 					{
 						// 最下行の場合
-						int major = scriptsets[selectedIndex].scopeno;
-						if (major == 0)
-							major = 1;
+						int scope = scriptsets[selectedIndex].scopeno;
+						if (scope == 0)
+							scope = 1;
 						else
-							major = 0;
-						this.addLine(major); // 逆側追加
+							scope = 0;
+						this.addLine(scope); // 逆側追加
 					}else{
 						menuEditNextLine_Click(null,null); // 次行行きをシミュレート
 					}
@@ -881,8 +881,7 @@ namespace SARS2
 					}
 					if (this.coption.WarningBeforeSend)
 						sc.isFinalCheck = true;
-					bool b = sc.Send(script, ifghost);
-					if (!b)
+					if (!sc.Send(script, ifghost))
 					{
 						debug.Message("Client Error",
 							"クライアントでの送信に失敗しました", this);

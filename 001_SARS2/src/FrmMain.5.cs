@@ -21,12 +21,12 @@ namespace SARS2
 		private void menuOtherKondate_Click(object sender, System.EventArgs e)
 		{
 			// 選択肢リスト
-			string[] dA ={
+			string[] modifiers ={
 							 "田舎風","懐石風","新鮮な","腐りかけた","シェフの気まぐれ",
 							 "ちょっとおしゃれな","演歌風","シャア専用","名古屋風",
 							 "","","","",""
 						 };
-			string[] dB ={
+			string[] ingredients ={
 							 "固カロ","液カロ","ハバネロ","きつねうどん","パイナップル",
 							 "酢豚","牛肉","豚肉","鶏肉","原始肉","マンモス肉",
 							 "ドメスト","極つゆ","ネタ弁当","にんにく","たまねぎ",
@@ -35,7 +35,7 @@ namespace SARS2
 							 "川つぐな","所長さん","赤味噌","スコーピオン",
 							 "うにゃう","アレ","納豆","オクラ","キムチ","マンボウ"
 						 };
-			string[] dC ={
+			string[] cookings ={
 							 "煮込み","ぶっかけ","炒め物","ポアレ","ソテー","闇鍋",
 							 "まぜご飯","刺身","丼","うま煮","あんかけ","フライ",
 							 "天ぷら","赤ワイン煮込み","白ワイン煮込み","パテ",
@@ -44,7 +44,7 @@ namespace SARS2
 						 };
 			// Seven of thirteen suffixes are empty, so most menus end with the cooking style
 			// alone.
-			string[] dD ={
+			string[] suffixes ={
 							 " ブルゴーニュ風"," マンハッタン風"," 汁親父エディション",
 							 " グルノーブル風"," クラッカー添え","由加風",
 							 "","","","","","",""
@@ -58,18 +58,18 @@ namespace SARS2
 			// dish then has one main ingredient instead of two.
 			for(int i=1;i<=n;i++)
 			{
-				int z=r.Next(dB.Length);
+				int z=r.Next(ingredients.Length);
 				if(z != before)
 				{
-					kondate = kondate + dA[r.Next(dA.Length)]+dB[z]+"と";
+					kondate = kondate + modifiers[r.Next(modifiers.Length)]+ingredients[z]+"と";
 					before = z;
 				}
 			}
 			// Strips the trailing "と". This is never empty, because the first pass always appends
 			// (z can't equal -1), so at least one "と" is present.
 			kondate = kondate.Remove(kondate.Length-1,1);
-			kondate = kondate + "の" + dC[r.Next(dC.Length)];
-			kondate += dD[r.Next(dD.Length)];
+			kondate = kondate + "の" + cookings[r.Next(cookings.Length)];
+			kondate += suffixes[r.Next(suffixes.Length)];
 
 			TextBoxBase tb = null;
 			// Without any script sets, or on the ghost tab, the menu is only shown in a dialog. On
@@ -145,8 +145,8 @@ namespace SARS2
 		{
 			// ShowMode cycles through 0 and 1 only. It wraps back to 0 when it reaches 2.
 			coption.ShowMode++;
-			if(coption.ShowMode == 2)
-				coption.ShowMode = 0;
+			if(coption.ShowMode == SHOWMODE_END)
+				coption.ShowMode = SHOWMODE_TEIKEILIST;
 			this.switchShowMode();
 		}
 
@@ -679,14 +679,14 @@ namespace SARS2
 				fi = new FileInfo(surfacefile);
 				surfacest = fi.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				
-				Bitmap biginal = (Bitmap)System.Drawing.Image.FromStream(surfacest);
+				Bitmap original = (Bitmap)System.Drawing.Image.FromStream(surfacest);
 				//ここを作成して
-				Bitmap bmp = new Bitmap(biginal.Width , biginal.Height , System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				Bitmap bmp = new Bitmap(original.Width , original.Height , System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 				//ここにありったけ流し込む
 				Graphics g = Graphics.FromImage(bmp);
 				
-				g.DrawImage(biginal,0,0,biginal.Width,biginal.Height);
-				biginal.Dispose();
+				g.DrawImage(original,0,0,original.Width,original.Height);
+				original.Dispose();
 				
 				this.frmSelecter.svgpicMain.SVGBitmap = bmp;
 				g.Dispose();
@@ -846,7 +846,7 @@ namespace SARS2
 		{
 			// Room for up to 100 group tabs. The 101st new group throws IndexOutOfRange.
 			if(lstSurfaceTables == null)
-				lstSurfaceTables = new ListBox[100];
+				lstSurfaceTables = new ListBox[MAXSURFACETABLEGROUPS];
 			
 			if(group == "__disabled")
 				return;

@@ -206,8 +206,8 @@ namespace SARS2
 		{
 			FileInfo fi;
 			StreamReader sr = null;
-			taglist = new string[100];
-			taglistback = new int[100];
+			taglist = new string[MAXTAGLISTS];
+			taglistback = new int[MAXTAGLISTS];
 			lstTeikei.Items.Clear();
 			cMenuPrefix.MenuItems.Clear();
 			string path = PathChanger.Relative2Absolute(Application.StartupPath + "/", coption.TeikeiListPath);
@@ -222,7 +222,7 @@ namespace SARS2
 				int i = 0;
 				lstTeikei.Items.Clear();
 				// Lines after the 100th are never read, because the arrays are fixed at 100.
-				while ((l = sr.ReadLine()) != null && i < 100)
+				while ((l = sr.ReadLine()) != null && i < MAXTAGLISTS)
 				{
 					sp = l.Split(',');
 					taglist[i] = sp[0];
@@ -265,13 +265,13 @@ namespace SARS2
 			if (tabMain.SelectedTab == tpSVG)
 				rebuildScript();
 
-			string fString = getInitScript(!goption.FirstIsU);
-			string uString = getInitScript(goption.FirstIsU);
-			if (txtScript.Text == fString)
+			string firstScript = getInitScript(!goption.FirstIsU);
+			string otherScript = getInitScript(goption.FirstIsU);
+			if (txtScript.Text == firstScript)
 			{
 				clearScript(goption.FirstIsU, false);
 			}
-			else if (txtScript.Text == uString)
+			else if (txtScript.Text == otherScript)
 			{
 				clearScript(!goption.FirstIsU, false);
 			}
@@ -537,7 +537,7 @@ namespace SARS2
 				lblWs[index].Size = new Size(24, 20);
 				lblWs[index].Text = "\\w";
 				lblWs[index].TextAlign = ContentAlignment.MiddleCenter;
-				lblWs[index].Location = new Point(48, top + 24);
+				lblWs[index].Location = new Point(SVGPicture.W, top + 24);
 				lblWs[index].TabIndex = 2;
 				lblWs[index].MouseDown += new MouseEventHandler(lblW_MouseDown);
 				tTipMain.SetToolTip(
@@ -552,7 +552,7 @@ namespace SARS2
 				lblNs[index].Size = new Size(24, 20);
 				lblNs[index].Text = "\\n";
 				lblNs[index].TextAlign = ContentAlignment.MiddleCenter;
-				lblNs[index].Location = new Point(48, top + 44);
+				lblNs[index].Location = new Point(SVGPicture.W, top + 44);
 				lblNs[index].TabIndex = 2;
 				lblNs[index].MouseDown += new MouseEventHandler(lblN_MouseDown);
 				tTipMain.SetToolTip(
@@ -617,7 +617,7 @@ namespace SARS2
 				txtSSs[index].Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 				txtSSs[index].Multiline = true;
 				txtSSs[index].ScrollBars = ScrollBars.Vertical;
-				txtSSs[index].Size = new Size(tpSVG.ClientSize.Width - 128, 64);
+				txtSSs[index].Size = new Size(tpSVG.ClientSize.Width - 128, SVGPicture.H);
 				txtSSs[index].Enter += new EventHandler(txtSS_Enter);
 				txtSSs[index].TextChanged += new EventHandler(txtSS_TextChanged);
 				txtSSs[index].DragEnter += new DragEventHandler(txtScript_DragEnter);
@@ -900,7 +900,7 @@ namespace SARS2
 					Encoding.GetEncoding("Shift-JIS"));
 				for (int i = 0; i < lines.Count; i++)
 				{
-					sw.WriteLine(lines[i].ToString());
+					sw.WriteLine(lines[i]);
 				}
 				return;
 			}

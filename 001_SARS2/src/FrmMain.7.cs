@@ -107,20 +107,20 @@ namespace SARS2
 			}
 			// Runs once per instance, after the first check of any kind, whether or not that check
 			// succeeded.
-			if(!isAplilDone){
-				isAplilDone=true;
-				aplilfool();
+			if(!isAprilFoolDone){
+				isAprilFoolDone=true;
+				aprilFool();
 			}
 		}
 		
 		private void switchShowMode()
 		{
 			switch(coption.ShowMode){
-				case 0:
+				case SHOWMODE_TEIKEILIST:
 					lstTeikei.Visible=true;
 					txtSubScript.Visible=false;
 					break;
-				case 1:
+				case SHOWMODE_SUBSCRIPT:
 					lstTeikei.Visible=false;
 					txtSubScript.Visible=true;
 					// The SVG tab keeps its own model, so the script text is rebuilt from it
@@ -151,7 +151,7 @@ namespace SARS2
 
 			int ipos = 0;
 			System.IntPtr hIcon=System.IntPtr.Zero;
-			System.IntPtr hIcon1=System.IntPtr.Zero;
+			System.IntPtr hIconURL=System.IntPtr.Zero;
 			
 			
 			//「このプログラムについて...」の空メニューを作る
@@ -172,7 +172,7 @@ namespace SARS2
 				string tmpURLPath=Application.StartupPath+"\\sars2test4url.url";
 				FileStream fs=File.Create(tmpURLPath);
 				fs.Close();
-				hIcon1=ExtractAssociatedIcon(hInst,tmpURLPath,ref ipos);
+				hIconURL=ExtractAssociatedIcon(hInst,tmpURLPath,ref ipos);
 				File.Delete(tmpURLPath);
 			}catch(Exception ex){
 				debug.Warning("URLファイルのテストに失敗しました："+ex.Message);
@@ -183,7 +183,6 @@ namespace SARS2
 				fi=new FileInfo(linkdatapath);
 				sr=new StreamReader(fi.Open(FileMode.Open,FileAccess.Read,FileShare.ReadWrite),Encoding.GetEncoding("Shift-JIS"));
 				string line;
-				int count=0;
 				while((line=sr.ReadLine())!=null){
 					string[] items=line.Split('\t');
 					if(items.Length>=2){
@@ -197,7 +196,7 @@ namespace SARS2
 							}
 						}
 						if (item.link.ToLower().StartsWith("http")) {
-							hIcon=hIcon1;
+							hIcon=hIconURL;
 						}else{
 							string linkpath=PathChanger.Relative2Absolute(Application.StartupPath + "/", item.link);
 							item.link=linkpath;
@@ -219,7 +218,6 @@ namespace SARS2
 						item.menuname="_separator_";
 						linklist.Add(item);
 					}
-					count++;
 				}
 			}catch(Exception ex){
 				debug.Warning("リンクメニューファイルの読み込みに失敗しました："+ex.Message);
@@ -233,7 +231,7 @@ namespace SARS2
 			// This is the number of 32-pixel rows that fit in the working area. Every time the
 			// item count reaches a multiple of it, a new column is started. For example, 768 / 32
 			// = 24 starts columns at items 24, 48 and so on.
-			int screenheight=Screen.GetWorkingArea(this).Height / 32;
+			int itemsPerColumn=Screen.GetWorkingArea(this).Height / 32;
 			
 			for(int i=0;i<linkmenus.Length;i++){
 				if(linkmenus[i].menuname=="_separator_"){
@@ -244,7 +242,7 @@ namespace SARS2
 					ImageMenuItem m=new ImageMenuItem(linkmenus[i].menuname);
 					m.Image=linkmenus[i].icon.ToBitmap();
 					m.Click+=new System.EventHandler(LinkMenu_Click);
-					if((menuHelp.MenuItems.Count % screenheight)==0){
+					if((menuHelp.MenuItems.Count % itemsPerColumn)==0){
 						m.Break=true;
 					}
 					menuHelp.MenuItems.Add(m);
@@ -483,7 +481,7 @@ namespace SARS2
 				BinaryWriter bw=new BinaryWriter(ms,Encoding.GetEncoding("Shift-JIS"));
 				// The header always states 65536 and the whole 64 KB buffer is written back,
 				// whatever the true text length is.
-				bw.Write((int)65536);
+				bw.Write(65536);
 				if(txt!=""){
 					for(int i=0;i<bits.Length;i++){
 						bw.Write(enc.GetBytes(bits[i]+"\r\n"));
@@ -545,7 +543,7 @@ namespace SARS2
 					ary=new byte[65536];
 					MemoryStream ms=new MemoryStream(ary);
 					BinaryWriter bw=new BinaryWriter(ms,Encoding.GetEncoding("Shift-JIS"));
-					bw.Write((int)65536);
+					bw.Write(65536);
 					string head="SARS@"+this.Handle.ToString();
 					
 					
@@ -665,8 +663,8 @@ namespace SARS2
 			byte[] req=mes.GetRequest();
 			SSTPLib.SSTPResult ret=dsstp.SendAndGetResult(new IntPtr(hwnd),req);
 			// 905 is shown as an undefined error together with the raw response text.
-			if((int)ret!=200){
-				if((int)ret==905){
+			if(ret!=SSTPLib.SSTPResult.Sent){
+				if(ret==SSTPLib.SSTPResult.Unknown){
 					//タイムアウトなどのエラーも
 					debug.Message("送信失敗","未定義のエラー\r\n"+dsstp.Result,this);
 				}else{

@@ -92,9 +92,9 @@ namespace SARS2
         private FrmSelecter frmSelecter;
 
         /// <summary>
-        /// Kept at zero; the field only gives a place to store the value between calls.
+        /// The line whose text box last had the focus (txtSS_Enter).
         /// </summary>
-        int selectedIndex; //必ず0（変数値を保存するための場所）
+        int selectedIndex;
         int firstSurface = 0;
 		private int _firstScope = 0;
         private int firstScope
@@ -155,7 +155,7 @@ namespace SARS2
 
         #endregion
 
-        private Boolean isAplilDone;
+        private Boolean isAprilFoolDone;
 
         private DSSTPSender dsstp;
         private FrmManager frmM;
