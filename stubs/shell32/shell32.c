@@ -1,5 +1,5 @@
 /* Stand-in for shell32.dll's ExtractAssociatedIcon (no shell32 under Mono): a blank 32x32 GDI+
-   bitmap that Icon.FromHandle takes. Built by 001_SARS2's project into the exe's folder. */
+   bitmap that Icon.FromHandle takes. Built by SARS2's project into the exe's folder. */
 typedef void *GpBitmap;
 extern int GdipCreateBitmapFromScan0(int width, int height, int stride, int format, unsigned char *scan0, GpBitmap *bitmap);
 

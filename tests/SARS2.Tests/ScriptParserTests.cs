@@ -5,7 +5,7 @@ using SARS2;
 using Xunit;
 
 /// <summary>
-/// ScriptParser's rules (001_SARS2/src/ScriptParser.cs): text into lines (reverseParse) and lines into
+/// ScriptParser's rules (SARS2/src/ScriptParser.cs): text into lines (reverseParse) and lines into
 /// text (makeScript), the two halves of job 7.
 /// </summary>
 public class ScriptParserTests

@@ -8,7 +8,7 @@ using SVG;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 and 29 (002_SVG), and the editor's surface jobs 6 (previous/next surface), 8, 9 and 10,
+/// Jobs 28 and 29 (SVG), and the editor's surface jobs 6 (previous/next surface), 8, 9 and 10,
 /// with the test ghost of data/svg: テスト三 (test3.txt, SVG3) and テスト一 (test1.txt, SVG1), both drawn
 /// from test3.png (4 x 3 cells of 48x64, each cell one colour).
 /// </summary>
