@@ -1,6 +1,6 @@
 // Replacement of SSTPLib (the SSTP library; not in the repository): the enums, SSTPMessage and the
 // stand-in folder. DSSTPSender.cs stands in for Direct SSTP over WM_COPYDATA, FMO.cs for the shared
-// memory blocks (see stubs/ and STANDINS.md for the conventions).
+// memory blocks (see README.md, stubs/).
 using System;
 using System.IO;
 using System.Text;

@@ -9,8 +9,8 @@ using SARS2;
 using Xunit;
 
 /// <summary>
-/// The missing dialogs: jobs 13 (FrmReplace), 16 (FrmAlyu, 献立), 22 (custom clear scripts in
-/// FrmTextBox), 24 (FrmTimer, Timer.cs) and 27 (FrmManager), run in the editor with the test ghost.
+/// The dialogs: FrmReplace, FrmAlyu and 献立, custom clear scripts in
+/// FrmTextBox, FrmTimer with Timer.cs, and FrmManager, run in the editor with the test ghost.
 /// </summary>
 public class DialogTests
 {
@@ -75,7 +75,7 @@ public class DialogTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 13: replace
+	// ---------------------------------------------------------------- replace
 
 	[Fact]
 	public void ReplaceThisLineThenRestoreTheBuffer()
@@ -121,7 +121,7 @@ public class DialogTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 16: あるゅう先生, 献立
+	// ---------------------------------------------------------------- あるゅう先生, 献立
 
 	[Fact]
 	public void AltUShowsAlyuShapedByItsPictureForAboutThreeSeconds()
@@ -161,7 +161,7 @@ public class DialogTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 22: custom clear scripts
+	// ---------------------------------------------------------------- custom clear scripts
 
 	[Fact]
 	public void CustomClearScriptsEditedInTextBoxAreOfferedByClearsRightClick()
@@ -191,7 +191,7 @@ public class DialogTests
 		Assert.Equal(scripts, g.CustomClearScript);
 	}
 
-	// ---------------------------------------------------------------- job 24: alarms and 謎タイマー
+	// ---------------------------------------------------------------- alarms and 謎タイマー
 
 	[Fact]
 	public void TimerTxtLineFiveMinutesAheadOpensTheCountdownOnce()
@@ -290,7 +290,7 @@ public class DialogTests
 		Assert.False(t.setting[2].isReseted);
 	}
 
-	// ---------------------------------------------------------------- job 27: 瓶マネージャ
+	// ---------------------------------------------------------------- 瓶マネージャ
 
 	[Fact]
 	public void ManagerKeepsPutsBackRemovesAndOpensAgain()

@@ -8,8 +8,8 @@ using SARS2;
 using Xunit;
 
 /// <summary>
-/// Editing the script through FrmMain as the user reaches it: jobs 6 (line view, but for the
-/// surface keys), 7 (text view), 11 (clear) and 12 (presets), with ghost テスト三.
+/// Editing the script through FrmMain as the user reaches it: the line view (but for the
+/// surface keys), the text view, clear and presets, with ghost テスト三.
 /// </summary>
 public class EditTests
 {

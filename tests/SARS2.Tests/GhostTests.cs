@@ -12,7 +12,7 @@ using SARS2;
 using Xunit;
 
 /// <summary>
-/// Jobs 4, 5, 14, 15, 23, 25, 26, 27: choosing and reloading ghosts, the phrase menu, tag list, prefix,
+/// Choosing and reloading ghosts, the phrase menu, tag list, prefix,
 /// surface table and drops, the show mode, the files edited from the menu, the link menu, the window
 /// and the outside tools.
 /// </summary>
@@ -83,7 +83,7 @@ public class GhostTests
 
 	static TextBox Line(FrmMain f, int i) { return Get<TextBox[]>(f, "txtSSs")[i]; }
 
-	// ---------------------------------------------------------------- job 4, 5: ghosts
+	// ---------------------------------------------------------------- ghosts
 
 	[Fact]
 	public void ChoosingAGhostLoadsItsDefinitionOptionsAndPage()
@@ -170,7 +170,7 @@ public class GhostTests
 		finally { Directory.Delete(Path.GetDirectoryName(list), true); }
 	}
 
-	// ---------------------------------------------------------------- job 14: phrases, tags, prefix, table, drops
+	// ---------------------------------------------------------------- phrases, tags, prefix, table, drops
 
 	[Fact]
 	public void PhraseMenuInsertsItsTextAndChangesScopeOrSurface()
@@ -277,7 +277,7 @@ public class GhostTests
 		}, "test3.xml", Own("data/main/surface.txt"));
 	}
 
-	// ---------------------------------------------------------------- job 15: show mode
+	// ---------------------------------------------------------------- show mode
 
 	[Fact]
 	public void ShowModeSwitchesBetweenTagListAndTheLiveScript()
@@ -302,7 +302,7 @@ public class GhostTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 23: edit and reload
+	// ---------------------------------------------------------------- edit and reload
 
 	[Fact]
 	public void EditCreatesAMissingAlarmOrLinkFileAndOpensIt()
@@ -372,7 +372,7 @@ public class GhostTests
 		finally { Directory.Delete(Path.GetDirectoryName(list), true); File.Delete(timer); File.Delete(link); }
 	}
 
-	// ---------------------------------------------------------------- job 25: link menu
+	// ---------------------------------------------------------------- link menu
 
 	[Fact]
 	public void LinkMenuOffersAboutAndTheLinksWithIconsAndOpensThem()
@@ -399,7 +399,7 @@ public class GhostTests
 		finally { File.Delete(link); File.Delete(tool); File.Delete(marker); }
 	}
 
-	// ---------------------------------------------------------------- job 26: window
+	// ---------------------------------------------------------------- window
 
 	[Fact]
 	public void WindowSizesAndToolbar()
@@ -490,7 +490,7 @@ public class GhostTests
 		Assert.True(((CommonOption)YCommon.ConfigManager.LoadConfig(At("sars2option.xml"), typeof(CommonOption))).ShowToolBar);
 	}
 
-	// ---------------------------------------------------------------- job 27: outside tools
+	// ---------------------------------------------------------------- outside tools
 
 	[Fact]
 	public void BottleToolAndGhostManagerAreOfferedWhenPresentAndStarted()

@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// ScriptParser's rules (SARS2/src/ScriptParser.cs): text into lines (reverseParse) and lines into
-/// text (makeScript), the two halves of job 7.
+/// text (makeScript).
 /// </summary>
 public class ScriptParserTests
 {

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 using SARS2;
 using Xunit;
 
-/// <summary>Issues 5 and 6: the editor with the ghost, the FINE application and the bottle client.</summary>
+/// <summary>The editor with the ghost, the FINE application and the bottle client.</summary>
 public class SstpTests
 {
 	static readonly Encoding Sjis = Encoding.GetEncoding("Shift-JIS");

@@ -8,9 +8,9 @@ using SVG;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 and 29 (SVG), and the editor's surface jobs 6 (previous/next surface), 8, 9 and 10,
-/// with the test ghost of data/svg: テスト三 (test3.txt, SVG3) and テスト一 (test1.txt, SVG1), both drawn
-/// from test3.png (4 x 3 cells of 48x64, each cell one colour).
+/// SVGDef and SVGPicture, and the editor's previous/next surface, first surface and scope, selector
+/// and line animation, with the test ghost of data/svg: テスト三 (test3.txt, SVG3) and テスト一
+/// (test1.txt, SVG1), both drawn from test3.png (4 x 3 cells of 48x64, each cell one colour).
 /// </summary>
 public class SvgTests
 {
@@ -67,7 +67,7 @@ public class SvgTests
 		return sel => LeftDown(((SARS2.FrmSelecter)sel).svgpicMain, (n % 4) * 48 + 5, (n / 4) * 64 + 5);
 	}
 
-	// ---------------------------------------------------------------- job 28: SVGDef
+	// ---------------------------------------------------------------- SVGDef
 
 	[Fact]
 	public void Svg1BasicTakesTwelveCellsThenExplicitLines()
@@ -115,7 +115,7 @@ public class SvgTests
 		Assert.Equal(SVGDef.NOSURFACE, d.GetNextSurfaceNo(5));
 	}
 
-	// ---------------------------------------------------------------- jobs 9 and 29: the selector
+	// ---------------------------------------------------------------- the selector
 
 	[Fact]
 	public void ClickOnLinePictureOpensSelectorAndClickedCellSetsSurface()
@@ -208,7 +208,7 @@ public class SvgTests
 		Directory.Delete(dir, true);
 	}
 
-	// ---------------------------------------------------------------- job 8: first surface and scope
+	// ---------------------------------------------------------------- first surface and scope
 
 	[Fact]
 	public void FirstScopeButtonMenuPictureAndSetFirst()
@@ -243,7 +243,7 @@ public class SvgTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 10: line animation
+	// ---------------------------------------------------------------- line animation
 
 	[Fact]
 	public void LineAnimationFollowsTheStyle()
@@ -275,7 +275,7 @@ public class SvgTests
 		});
 	}
 
-	// ---------------------------------------------------------------- job 6: previous / next surface
+	// ---------------------------------------------------------------- previous / next surface
 
 	[Fact]
 	public void AltLeftRightStepThroughTheDefinedSurfaces()
