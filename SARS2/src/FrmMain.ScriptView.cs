@@ -243,13 +243,15 @@ namespace SARS2
 					}
 					i++;
 				}
-				sr.Close();
 			}
 			catch (Exception e)
 			{
+				debug.Warning("タグリストの読み込みに失敗しました：" + e.Message);
+			}
+			finally
+			{
 				if (sr != null)
 					sr.Close();
-				debug.Warning("タグリストの読み込みに失敗しました：" + e.Message);
 			}
 		}
 

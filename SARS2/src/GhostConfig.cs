@@ -1062,7 +1062,7 @@ namespace SARS2
 			// Any result other than OK keeps the previous script.
 			if (dr != DialogResult.OK) return;
 			//OK時
-			opt.CustomClearScript = (string[])lines.Clone();
+			opt.CustomClearScript = lines;
 		}
 	}
 }
